@@ -1381,6 +1381,7 @@ public class BallSelection : Singleton<BallSelection>
     public void unlockBundleSelfieItem( int idx )
     {
         selfiepacklocked[idx]	= 0;
+        PlayerPrefs.SetInt( "Bundle" + idx.ToString("D2"), 0 );
         
         setUI();
     }

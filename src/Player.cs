@@ -1292,7 +1292,7 @@ public class Player : Singleton<Player>
 
 			Singleton<GameControl>.Instance.showThumbBoard(1.5f, false);
 
-			int penalty = Singleton<GameSettings>.Instance.wallBonus;
+			int penalty = Singleton<GameSettings>.Instance.wallPenalty;
 			// Specific names override the default; a later match in the second chain overrides one
 			// from the first.
 			if(other.name == "wlbcn_bit")
@@ -1415,7 +1415,7 @@ public class Player : Singleton<Player>
 					Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.rimshot);
 					
 					Singleton<GameControl>.Instance.startMessage(Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eRIMSHOT) + " + " + Singleton<GameSettings>.Instance.rimBonus +" " + Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eSecs), false, 1f);
-					Singleton<GameControl>.Instance.TimeChange(Singleton<GameSettings>.Instance.crossSectionBonus);
+					Singleton<GameControl>.Instance.TimeChange(Singleton<GameSettings>.Instance.rimBonus);
 					
 					Singleton<AchievementController>.Instance.UpdateAchievement(AchievementController.achievetype.RIMS);
 				}
@@ -1434,6 +1434,7 @@ public class Player : Singleton<Player>
 				Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.skimshot);
 				
 				Singleton<GameControl>.Instance.startMessage(Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eSKIMSHOT) + " + " + Singleton<GameSettings>.Instance.skimBonus +" " + Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eSecs), false, 1f);
+				Singleton<GameControl>.Instance.TimeChange(Singleton<GameSettings>.Instance.skimBonus);
 				
 				Singleton<AchievementController>.Instance.UpdateAchievement(AchievementController.achievetype.SKIMS);
 				
@@ -1452,6 +1453,7 @@ public class Player : Singleton<Player>
 				Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.headbanger);
 				
 				Singleton<GameControl>.Instance.startMessage(Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eHEADBANGER) + " + " + Singleton<GameSettings>.Instance.headbangBonus +" " + Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eSecs), false, 1f);
+				Singleton<GameControl>.Instance.TimeChange(Singleton<GameSettings>.Instance.headbangBonus);
 				
 				Singleton<AchievementController>.Instance.UpdateAchievement(AchievementController.achievetype.HEADS);
 			}

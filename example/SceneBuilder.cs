@@ -1,0 +1,556 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using UnityStandardAssets.Cameras;
+
+/// <summary>
+/// Builds the main scene in code, as the engine would load it: the objects with the names, tags and
+/// layers the scripts look for, the game's components and their inspector fields. Art is missing, so
+/// meshes, sprites, fonts, clips and materials are blank placeholders; inspector data takes the
+/// plainest values.
+/// </summary>
+public static class SceneBuilder
+{
+	public const int NumBalls = 63;
+	public const int SelfieBall = 58;
+	const int NumStages = 13;	// LevelSpawner's stage table
+	const int NumSettings = 52;	// GameSettings' tweak slots
+	const int NumTrails = 8;
+	const int PlayerLayer = 9;	// left out of the lane and guide casts
+
+	static Font uifont;
+	static Vector3 screenmid = new Vector3(540f, 960f, 0f);
+
+	/// <summary>
+	/// Drops whatever scene there was and loads a new main scene (Awake and OnEnable run once every
+	/// field is set), then runs the two frames the engine shows before a finger can reach the screen:
+	/// Start everywhere, then the game's setup that waits a frame for it.
+	/// </summary>
+	public static void Build()
+	{
+		EngineHost.Reset();
+		EngineHost.LoadScene(BuildObjects);
+		EngineHost.Step();
+		EngineHost.Step();
+	}
+
+	static void BuildObjects()
+	{
+		uifont = new Font { name = "Blueberry" };
+
+		// ---- world
+		GameObject cam = Obj("Main Camera");
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0f, 4f, -6f);
+		cam.AddComponent<Camera>();
+		AutoCam autocam = cam.AddComponent<AutoCam>();
+
+		Light sun = Obj("Directional Light").AddComponent<Light>();
+		sun.transform.rotation = Quaternion.Euler(50f, -30f, 0f);
+
+		GameObject playerobj = Obj("Player");
+		playerobj.layer = PlayerLayer;
+		playerobj.transform.position = new Vector3(0f, 1f, 0f);
+		playerobj.AddComponent<Rigidbody>();
+		playerobj.AddComponent<SphereCollider>();
+		playerobj.AddComponent<MeshFilter>();
+		playerobj.AddComponent<Renderer>();
+		for (int i = 0; i < NumTrails; i++)
+			Obj("Trail" + i, playerobj);
+		GameObject hat = Obj("Hat", playerobj);
+		hat.AddComponent<MeshFilter>();
+		hat.AddComponent<Renderer>();
+		autocam.target = playerobj.transform;
+
+		GameObject effects = Obj("PlayerEffects");
+		Obj("PlayerLight", effects).AddComponent<SetPosToPlayer>();
+		GameObject shot = Obj("PlasmaShot", effects, false);
+		shot.AddComponent<BoxCollider>().isTrigger = true;
+		shot.AddComponent<WeaponFire>().hitparticle = Particles("ShotHit", shot);
+
+		// ---- canvases
+		GameObject hud = Canvas("HUDCanvas");
+		GameObject menucanvas = Canvas("MenuCanvas");
+		GameObject resultscanvas = Canvas("ResultsCanvas");
+		GameObject popupcanvas = Canvas("PopupCanvas");
+		GameObject tweakcanvas = Canvas("TweakCanvas");
+
+		Text timetext = Label("TimeText", hud);
+		Text cointext = Label("CoinText", hud);
+		Text mphtext = Label("MphText", hud);
+		GameObject messageboard = UI("MessageBoard", hud, false);
+		Text messagetext = Label("MessageText", messageboard);
+		GameObject thumbupboard = UI("ThumbUpBoard", hud, false);
+		GameObject thumbdownboard = UI("ThumbDownBoard", hud, false);
+		GameObject welldoneboard = UI("WellDoneBoard", hud, false);
+		GameObject noticeboard = UI("NoticeBoard", hud, false);
+		Text noticetitle = Label("NoticeTitleText", noticeboard);
+		Text noticebody = Label("NoticeBodyText", noticeboard);
+		GameObject pausepanel = UI("PausePanel", hud, false);
+		Text pausedtext = Label("PausedText", pausepanel);
+		GameObject hitstopoverlay = Img("HitStopOverlay", hud).gameObject;
+		hitstopoverlay.SetActive(false);
+		GameObject finger = UI("Finger", hud);
+		finger.AddComponent<Animator>();
+
+		GameObject menu = UI("Menu", menucanvas);
+		menu.tag = "UITween";
+		UI("PlayButton", menu).AddComponent<Button>();
+		Image coinbutton = Img("CoinButton", menu);
+		Text instructiontext = Label("InstructionText", menu);
+		GameObject practice = UI("PracticePanel", menu);
+		Text practicetext = Label("PracticeText", practice);
+		Text practicetitle = Label("PracticeTitleText", practice);
+		Text unlockpractice = Label("UnlockPracticeText", practice);
+		Image[] trialbuttons = new Image[NumStages];
+		for (int i = 0; i < NumStages; i++)
+			trialbuttons[i] = Img("TrialButton" + i.ToString("D2"), practice);
+		GameObject[] graphics = new GameObject[18];
+		for (int i = 0; i < graphics.Length; i++)
+			graphics[i] = Img("Graphic" + i.ToString("D2"), menu).gameObject;
+		GameObject lotterypanel = UI("LotteryPanel", menu, false);
+		Text lotterytext = Label("LotteryText", lotterypanel);
+		GameObject tweakerbutton = UI("TweakerButton", menu);
+		GameObject twerkerbutton = UI("TwerkerButton", menu);
+
+		GameObject resultsboard = UI("ResultsBoard", resultscanvas, false);
+		resultsboard.tag = "UITween";
+		Text resultstext = Label("ResultsText", resultsboard);
+		Text scoreboardtext = Label("ScoreboardText", resultsboard);
+		Text scorestext = Label("ScoresText", resultsboard);
+		Text thisgotext = Label("ThisGoText", resultsboard);
+		Text yourbesttext = Label("YourBestText", resultsboard);
+		Text alltimetext = Label("AllTimeText", resultsboard);
+		Text signintext = Label("SignInText", resultsboard);
+		Text signintoviewtext = Label("SignInToViewText", resultsboard);
+		GameObject progress = UI("ProgressPanel", resultsboard);
+		Text weighttext = Label("WeightText", progress);
+		Text maxspeedtext = Label("MaxSpeedText", progress);
+		Text coinmagnettext = Label("CoinMagnetText", progress);
+		Text sidepowertext = Label("SidePowerText", progress);
+		Text shieldtext = Label("ShieldStrengthText", progress);
+		Text droppowertext = Label("DropPowerText", progress);
+		GameObject cardimage = Img("CardImage", progress).gameObject;
+		GameObject cardbounce = UI("CardBounce", progress);
+		GameObject scorepanel = UI("ScorePanel", resultsboard);
+		string[] scorenames = { "Clouds", "Strikes", "Animals", "Humans", "Damage", "Score", "Distance", "Money" };
+		Text[] scoretexts = new Text[scorenames.Length];
+		for (int i = 0; i < scorenames.Length; i++)
+			scoretexts[i] = Label(scorenames[i] + "Text", scorepanel);
+
+		GameObject uiPopup = UI("UIPopup", popupcanvas);
+		GameObject popuppanel = UI("PopupPanel", uiPopup);
+		Text popuptext = Label("PopupText", popuppanel);
+		GameObject yesbutton = UI("YesButton", uiPopup);
+		GameObject nobutton = UI("NoButton", uiPopup);
+		GameObject closebutton = UI("CloseButton", uiPopup);
+		GameObject[] sides = {
+			UI("SideLeft", popupcanvas), UI("SideRight", popupcanvas), UI("SideTop", popupcanvas), UI("SideBottom", popupcanvas) };
+		sides[0].transform.position = new Vector3(-1080f, 960f, 0f);
+		sides[1].transform.position = new Vector3(2160f, 960f, 0f);
+		sides[2].transform.position = new Vector3(540f, 2880f, 0f);
+		sides[3].transform.position = new Vector3(540f, -960f, 0f);
+
+		GameObject tweakUI = UI("TweakUI", tweakcanvas, false);
+		GameObject twerkUI = UI("TwerkUI", tweakcanvas, false);
+		Button[] uibuttons = new Button[NumSettings];
+		GameObject[] defaulttext = new GameObject[NumSettings];
+		for (int i = 0; i < NumSettings; i++)
+		{
+			GameObject b = UI("TweakButton" + i.ToString("D2"), i < 33 ? tweakUI : twerkUI);
+			uibuttons[i] = b.AddComponent<Button>();
+			Label("Label", b);
+			defaulttext[i] = Label("Default" + i.ToString("D2"), b).gameObject;
+		}
+		GameObject slider = UI("Slider", tweakUI);
+		slider.AddComponent<Slider>().maxValue = 100f;
+		Text inputtext = Label("InputText", tweakUI);
+		GameObject twerkerslider = UI("TwerkerSlider", twerkUI);
+		twerkerslider.AddComponent<Slider>().maxValue = 200f;
+		GameObject twerkerinput = Label("TwerkerInputText", twerkUI).gameObject;
+
+		// ---- the ball screen: the balls and their UI hide with the selector
+		GameObject selector = Obj("BallSelection", null, false);
+		selector.AddComponent<LineRenderer>();
+		GameObject[] balls = new GameObject[NumBalls];
+		for (int i = 0; i < NumBalls; i++)
+		{
+			balls[i] = Obj(i == SelfieBall ? "Selfieball" : "Ball" + i.ToString("D2"), selector);
+			balls[i].transform.position = new Vector3(i * 1.32f, 2.44f, 0f);
+			balls[i].tag = "BallSelectObject";
+			balls[i].AddComponent<MeshFilter>();
+			balls[i].AddComponent<Renderer>();
+			balls[i].AddComponent<SphereCollider>();
+		}
+		balls[SelfieBall].GetComponent<Renderer>().material.mainTexture = new Texture2D(64, 64);
+		GameObject selfieitem = Obj("SelfieItem", balls[SelfieBall]);
+		selfieitem.AddComponent<MeshFilter>();
+		selfieitem.AddComponent<Renderer>();
+		Obj("GuideEyes", balls[SelfieBall]);
+		GameObject selectwall = Obj("SelectWall", selector);
+		selectwall.transform.position = new Vector3(0f, 2.44f, 2f);
+
+		// the ball screen's UI is a canvas of its own: its labels must be active for LanguageChanges
+		GameObject ballcanvas = Canvas("BallSelectCanvas");
+		GameObject buybutton = UI("BuyButton", ballcanvas);
+		buybutton.tag = "UITween";
+		Label("BuyLabel", buybutton);
+		GameObject pricepanel = UI("PricePanel", ballcanvas);
+		pricepanel.tag = "UITween";
+		Text buytext = Label("PriceText", pricepanel);
+		GameObject coinbuybutton = UI("CoinBuyButton", ballcanvas);
+		coinbuybutton.tag = "UITween";
+		Label("UseCoinsLabel", coinbuybutton);
+		GameObject coinpricepanel = UI("CoinPricePanel", ballcanvas);
+		coinpricepanel.tag = "UITween";
+		Text coinpricetext = Label("CoinPriceText", coinpricepanel);
+		GameObject ballui = UI("BallUI", ballcanvas);
+		Text shiptext = Label("ShipText", ballui);
+		Text shiptextkindle = Label("ShipTextKindle", ballui);
+		shiptextkindle.gameObject.SetActive(false);
+		Text snowtext = Label("SnowText", ballui);
+		Text ballnametext = Label("BallNameText", ballui);
+		Text ballinfotext = Label("BallInfoText", ballui);
+		Text selecttext = Label("SelectText", ballui);
+		GameObject selfiebutton = UI("SelfieButton", ballui);
+		GameObject selfieitemsbutton = UI("SelfieItemsButton", ballui);
+		GameObject sitemleft = UI("SelfieItemLeftButton", ballui);
+		GameObject sitemright = UI("SelfieItemRightButton", ballui);
+		GameObject scrollbutton = UI("BallScrollButton", ballui);
+		GameObject[] trailbuttons = new GameObject[NumTrails];
+		for (int i = 0; i < NumTrails; i++)
+			trailbuttons[i] = UI("TrailButton" + i, ballui);
+		// one item button: the item sprites are missing art, so the bundles hold none to show
+		GameObject[] sitembuttons = { Img("SelfieItemButton0", ballui).gameObject };
+		GameObject uiSelfie = UI("SelfieUI", ballcanvas);
+		GameObject bscard = Img("BSCardImage", ballcanvas).gameObject;
+		Text bsitemtext = Label("BSItemText", bscard);
+		Text bsweighttext = Label("BSWeightText", bscard);
+		Text bsmaxspeedtext = Label("BSMaxSpeedText", bscard);
+		Text bscoinmagnettext = Label("BSCoinMagnetText", bscard);
+		Text bssidepowertext = Label("BSSidePowerText", bscard);
+		Text bsshieldtext = Label("BSShieldStrengthText", bscard);
+		Text bsdroppowertext = Label("BSDropPowerText", bscard);
+		GameObject bscardbounce = UI("BSCardBounce", bscard);
+		GameObject bspadlock = UI("BSPadlock", bscard);
+		GameObject bscardleft = UI("BSCardLeft", ballcanvas);
+		bscardleft.transform.position = new Vector3(270f, 960f, 0f);
+		GameObject bscardright = UI("BSCardRight", ballcanvas);
+		bscardright.transform.position = new Vector3(810f, 960f, 0f);
+		GameObject bsrendercamera = Obj("BSUIRenderCamera", ballcanvas);
+		GameObject bsrenderball = Obj("BSUIRenderBall", ballcanvas);
+		bsrenderball.AddComponent<MeshFilter>();
+		bsrenderball.AddComponent<Renderer>();
+
+		// ---- effects the ball and the scene switch on
+		GameObject ballfx = Obj("BallEffects");
+		GameObject[] ballparticles = new GameObject[NumBalls];
+		for (int i = 0; i < NumBalls; i++)
+		{
+			ballparticles[i] = Particles("BallParticles" + i.ToString("D2"), ballfx).gameObject;
+			ballparticles[i].AddComponent<BallParticles>();
+		}
+		GameObject snow = Particles("SnowParticles", ballfx).gameObject;
+		snow.AddComponent<SceneParticles>();
+
+		// ---- lottery (shown by nothing in the game yet)
+		GameObject lotto = Obj("LottoMachine", null, false);
+		LottoMachineController lottocontrol = lotto.AddComponent<LottoMachineController>();
+		lottocontrol.drum = Obj("Drum", lotto).transform;
+		GameObject capture = Obj("LottoCaptureBox", lotto);
+		capture.AddComponent<BoxCollider>().isTrigger = true;
+		LottoCaptureBox capturebox = capture.AddComponent<LottoCaptureBox>();
+		capturebox.lottomachine = lotto;
+		capturebox.lottoparticle1 = Particles("LottoParticle", lotto).gameObject;
+
+		// ---- the game's controllers
+		SBStrings sbstrings = Obj("SBStrings").AddComponent<SBStrings>();
+
+		Purchaser purchaser = Obj("Purchaser").AddComponent<Purchaser>();
+
+		MusicController music = Obj("MusicController").AddComponent<MusicController>();
+		music.sfxclips = new AudioClip[System.Enum.GetValues(typeof(MusicController.sfxtype)).Length];
+		for (int i = 0; i < music.sfxclips.Length; i++)
+			music.sfxclips[i] = new AudioClip { name = ((MusicController.sfxtype)i).ToString(), length = 1f };
+
+		Obj("AchievementController").AddComponent<AchievementController>();
+		Obj("AnalyticsController").AddComponent<AnalyticsController>();
+		Obj("AppstoreHandler").AddComponent<AppstoreHandler>();
+		Obj("Finder").AddComponent<Finder>();
+		Obj("Setter").AddComponent<Setter>();
+		Obj("SpaceControl").AddComponent<SpaceControl>();
+
+		UIController uic = Obj("UIController").AddComponent<UIController>();
+		uic.uiPopup = uiPopup;
+		uic.uiPopupText = popuptext;
+		uic.popuppanel = popuppanel;
+		uic.sides = sides;
+		uic.amazonunuseduiobjects = new GameObject[0];
+		uic.lottomachine = lotto;
+		uic.yesbuttonobj = yesbutton;
+		uic.nobuttonobj = nobutton;
+		uic.closebuttonobj = closebutton;
+		uic.esystem = Obj("EventSystem").AddComponent<EventSystem>();
+
+		Scoring scoring = Obj("Scoring").AddComponent<Scoring>();
+		scoring.cloudstxt = scoretexts[0];
+		scoring.strikestxt = scoretexts[1];
+		scoring.animalstxt = scoretexts[2];
+		scoring.humanstxt = scoretexts[3];
+		scoring.damagetxt = scoretexts[4];
+		scoring.scoretxt = scoretexts[5];
+		scoring.distancetxt = scoretexts[6];
+		scoring.moneytxt = scoretexts[7];
+
+		GameSettings settings = Obj("GameSettings").AddComponent<GameSettings>();
+		settings.TweakUtilActive = true;
+		settings.tweakUI = tweakUI;
+		settings.twerkUI = twerkUI;
+		settings.slider = slider;
+		settings.inputtext = inputtext;
+		settings.twerker_slider = twerkerslider;
+		settings.twerker_inputtext = twerkerinput;
+		settings.tweakerbutton = tweakerbutton;
+		settings.twerkerbutton = twerkerbutton;
+		settings.uibutton = uibuttons;
+		settings.defaulttext = defaulttext;
+
+		// the floor prefabs are missing art too, but SetFloorBounce needs each to be ground: a
+		// MeshCollider, tagged Floor, on layer 10 (the ground the ball's backward check looks for)
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject floor = (GameObject)Resources.Load("Prefabs/Floors/FL" + i.ToString("D2"));
+			floor.tag = "Floor";
+			floor.layer = 10;
+			floor.AddComponent<MeshCollider>();
+		}
+		LevelSpawner spawner = Obj("LevelSpawner").AddComponent<LevelSpawner>();
+		spawner.dirlight = sun;
+		spawner.numfloors = 2;
+		spawner.numwalls = 6;
+		spawner.numtunnels = 4;
+		spawner.numhoops = 2;
+		spawner.numbnts = 2;
+		spawner.shortramp2wallgap = Fill(spawner.numwalls, 40f);
+		spawner.mediumramp2wallgap = Fill(spawner.numwalls, 50f);
+		spawner.longramp2wallgap = Fill(spawner.numwalls, 60f);
+
+		BallAttributes attributes = Obj("BallAttributes").AddComponent<BallAttributes>();
+		attributes.csvfile = Resources.Load("ballattributes") as TextAsset;
+		attributes.weighttext = weighttext;
+		attributes.maxspeedtext = maxspeedtext;
+		attributes.coinmagnettext = coinmagnettext;
+		attributes.sidepowertext = sidepowertext;
+		attributes.shieldstrengthtext = shieldtext;
+		attributes.droppowertext = droppowertext;
+		attributes.cardimage = cardimage;
+		attributes.cards = Sprites("Card", 4);
+		attributes.cardbounce = cardbounce;
+		attributes.bsitemtext = bsitemtext;
+		attributes.bsweighttext = bsweighttext;
+		attributes.bsmaxspeedtext = bsmaxspeedtext;
+		attributes.bscoinmagnettext = bscoinmagnettext;
+		attributes.bssidepowertext = bssidepowertext;
+		attributes.bsshieldstrengthtext = bsshieldtext;
+		attributes.bsdroppowertext = bsdroppowertext;
+		attributes.bscardimage = bscard;
+		attributes.bscardbounce = bscardbounce;
+		attributes.bsuirendercamera = bsrendercamera;
+		attributes.bsuirenderball = bsrenderball;
+		attributes.bspadlock = bspadlock;
+		attributes.bscardleft = bscardleft;
+		attributes.bscardright = bscardright;
+
+		BallSelection bs = selector.AddComponent<BallSelection>();
+		bs.theballs = balls;
+		bs.theballs_locked = new int[NumBalls];
+		bs.theballs_buy = new int[NumBalls];
+		bs.theballs_coins = new int[NumBalls];
+		bs.theballs_codes = new string[NumBalls];
+		bs.theballs_flying = new bool[NumBalls];
+		bs.theballs_night = new bool[NumBalls];
+		bs.theballs_sprite = new Sprite[NumBalls];
+		bs.theballparticles = ballparticles;
+		bs.theballsceneparticles = new GameObject[NumBalls];
+		for (int i = 0; i < NumBalls; i++)
+		{
+			bs.theballs_locked[i] = i == 0 ? 0 : 1;
+			bs.theballs_coins[i] = i * 100;
+			bs.theballs_codes[i] = "";
+			bs.theballs_sprite[i] = new Sprite { name = balls[i].name };
+		}
+		bs.theballs_night[10] = true;
+		bs.theballsceneparticles[10] = snow;
+		bs.sceneparticles = new GameObject[] { snow };
+		bs.theselfieitem_locked = new int[0];
+		bs.theselfieitem_buy = new int[0];
+		bs.theselfieitem_coins = new int[0];
+		bs.theselfieitem_codes = new string[0];
+		bs.selfiepackcodes = new string[] { "", "selfiepack01" };
+		bs.selfiepacklocked = new int[] { 0, 1 };
+		bs.selfiepackcoins = new int[] { 0, 500 };
+		bs.trailcolors = new Color[] { Color.red, new Color(1f, 0.5f, 0f), Color.yellow, Color.green, Color.cyan, Color.blue, Color.magenta, Color.white };
+		bs.buyButton = buybutton.AddComponent<Button>();
+		bs.coinButton = coinbuybutton.AddComponent<Button>();
+		bs.buyText = buytext;
+		bs.ballnameText = ballnametext;
+		bs.ballinfoText = ballinfotext;
+		bs.uiSelfie = uiSelfie;
+		bs.ballui = ballui;
+		bs.selfieButton = selfiebutton;
+		bs.selfieitemsButton = selfieitemsbutton;
+		bs.selfieitemleftButton = sitemleft;
+		bs.selfieitemrightButton = sitemright;
+		bs.selfieballobj = balls[SelfieBall];
+		bs.ballscrollbutton = scrollbutton;
+		bs.selecttext = selecttext;
+		bs.cointext = coinpricetext;
+		bs.daysky = new Material { name = "DaySky" };
+		bs.nightsky = new Material { name = "NightSky" };
+		bs.dirlight = sun;
+		bs.theselectwall = selectwall;
+		bs.trailbuttons = trailbuttons;
+		bs.sitembuttons = sitembuttons;
+		bs.unlockprogressmaterial = new Material { name = "UnlockProgress" };
+
+		Player player = playerobj.AddComponent<Player>();
+		player.shadowprojector = Obj("ShadowProjector", effects);
+		player.vortexparticles = Particles("VortexParticles", effects).gameObject;
+		player.hitparticles = Particles("HitParticles", effects).gameObject;
+		player.speedparticles = Particles("SpeedParticles", effects).gameObject;
+		player.shieldparticles = Particles("ShieldParticles", effects).gameObject;
+		player.puffparticles = Particles("PuffParticles", effects).gameObject;
+		player.checkpointParticles = Particles("CheckpointParticles", effects).gameObject;
+		player.checkpointParticles.AddComponent<PlayerParticles>();
+		player.bonusParticles = Particles("BonusParticles", effects).gameObject;
+		player.bonusParticles.AddComponent<PlayerParticles>();
+		player.mphtext = mphtext;
+		player.weaponArray = new GameObject[] { shot };
+		player.hitstopoverlay = hitstopoverlay;
+
+		TutorialController tutorial = Obj("TutorialController").AddComponent<TutorialController>();
+		tutorial.gameObject.AddComponent<LineRenderer>();
+		tutorial.finger = finger;
+
+		GameControl gc = Obj("GameControl").AddComponent<GameControl>();
+		gc.playerobj = playerobj;
+		gc.buyScript = purchaser;
+		gc.menu = menu;
+		gc.resultsboard = resultsboard;
+		gc.resultstext = resultstext;
+		gc.timetext = timetext;
+		gc.cointext = cointext;
+		gc.messageboard = messageboard;
+		gc.messagetext = messagetext;
+		gc.thumbupboard = thumbupboard;
+		gc.thumbdownboard = thumbdownboard;
+		gc.welldoneboard = welldoneboard;
+		gc.noticeboard = noticeboard;
+		gc.noticetitletext = noticetitle;
+		gc.noticebodytext = noticebody;
+		gc.instructiontext = instructiontext;
+		gc.pausedtext = pausedtext;
+		gc.coinbutton = coinbutton;
+		gc.trialbuttons = trialbuttons;
+		gc.testbuttons = new GameObject[] { tweakerbutton, twerkerbutton };
+		gc.trialicons = Sprites("TrialIcon", NumStages);
+		gc.coinbuttonicon = new Sprite { name = "EarnCoinIcon" };
+		gc.rateusicon = new Sprite { name = "RateUsIcon" };
+		gc.lotteryicon = new Sprite { name = "LotteryIcon" };
+		gc.fbshareicon = new Sprite { name = "ShareIcon" };
+
+		LanguageChanges lang = Obj("LanguageChanges").AddComponent<LanguageChanges>();
+		lang.objPRACTICEText = practicetext.gameObject;
+		lang.objPRACTICEtitleText = practicetitle.gameObject;
+		lang.objBUY = buybutton;
+		lang.objUSECOINS = coinbuybutton;
+		lang.objLotteryText = lotterytext.gameObject;
+		lang.objSIGNINTOVIEW = signintoviewtext.gameObject;
+		lang.objScoreboardText = scoreboardtext.gameObject;
+		lang.objSCORES = scorestext.gameObject;
+		lang.objUNLOCKAPRACTICESTAGE = unlockpractice.gameObject;
+		lang.objTHISGO = thisgotext.gameObject;
+		lang.objYOURBEST = yourbesttext.gameObject;
+		lang.objALLTIME = alltimetext.gameObject;
+		lang.objSIGNINText = signintext.gameObject;
+		lang.objShipText = shiptext.gameObject;
+		lang.objShipTextKindle = shiptextkindle.gameObject;
+		lang.objSNOWText = snowtext.gameObject;
+		lang.graphics = graphics;
+		string[] langs = { "french", "italian", "german", "spanish", "russian", "korean", "chinesesimp", "chinesetrad", "japanese" };
+		foreach (string l in langs)
+		{
+			typeof(LanguageChanges).GetField("graphics_" + l).SetValue(lang, Sprites("Graphic_" + l, graphics.Length));
+			typeof(LanguageChanges).GetField("trialicons_" + l).SetValue(lang, Sprites("TrialIcon_" + l, NumStages));
+			typeof(LanguageChanges).GetField("earncoinicons_" + l).SetValue(lang, Sprites("EarnCoinIcon_" + l, 4));
+		}
+		lang.blueberry = uifont;
+		lang.fra = new Font { name = "FRA" };
+		lang.russianfont = new Font { name = "RussianFont" };
+		lang.chinesesimpfont = new Font { name = "ChineseSimpFont" };
+		lang.chinesetradfont = new Font { name = "ChineseTradFont" };
+		lang.koreanfont = new Font { name = "KoreanFont" };
+		lang.japanesefont = new Font { name = "JapaneseFont" };
+	}
+
+	// ---- helpers
+
+	static GameObject Obj(string name, GameObject parent = null, bool active = true)
+	{
+		GameObject g = new GameObject(name);
+		if (parent != null)
+			g.transform.SetParent(parent.transform, false);
+		if (!active)
+			g.SetActive(false);
+		return g;
+	}
+
+	static GameObject UI(string name, GameObject parent, bool active = true)
+	{
+		GameObject g = Obj(name, parent, active);
+		g.AddComponent<RectTransform>();
+		g.transform.position = screenmid;
+		return g;
+	}
+
+	static GameObject Canvas(string name, GameObject parent = null)
+	{
+		GameObject g = UI(name, parent);
+		g.AddComponent<Canvas>();
+		g.AddComponent<GraphicRaycaster>();
+		return g;
+	}
+
+	static Text Label(string name, GameObject parent)
+	{
+		Text t = UI(name, parent).AddComponent<Text>();
+		t.font = uifont;
+		return t;
+	}
+
+	static Image Img(string name, GameObject parent)
+	{
+		return UI(name, parent).AddComponent<Image>();
+	}
+
+	static ParticleSystem Particles(string name, GameObject parent)
+	{
+		return Obj(name, parent).AddComponent<ParticleSystem>();
+	}
+
+	static Sprite[] Sprites(string prefix, int count)
+	{
+		Sprite[] sprites = new Sprite[count];
+		for (int i = 0; i < count; i++)
+			sprites[i] = new Sprite { name = prefix + i.ToString("D2") };
+		return sprites;
+	}
+
+	static float[] Fill(int count, float value)
+	{
+		float[] values = new float[count];
+		for (int i = 0; i < count; i++)
+			values[i] = value;
+		return values;
+	}
+}

@@ -1,0 +1,1 @@
+public enum directionenums { LEFT, RIGHT }
