@@ -419,10 +419,10 @@ public static class SceneBuilder
 		player.hitparticles = Particles("HitParticles", effects).gameObject;
 		player.speedparticles = Particles("SpeedParticles", effects).gameObject;
 		player.shieldparticles = Particles("ShieldParticles", effects).gameObject;
-		player.puffparticles = Particles("PuffParticles", effects).gameObject;
-		player.checkpointParticles = Particles("CheckpointParticles", effects).gameObject;
+		player.puffparticles = OneShot("PuffParticles", effects);
+		player.checkpointParticles = OneShot("CheckpointParticles", effects);
 		player.checkpointParticles.AddComponent<PlayerParticles>();
-		player.bonusParticles = Particles("BonusParticles", effects).gameObject;
+		player.bonusParticles = OneShot("BonusParticles", effects);
 		player.bonusParticles.AddComponent<PlayerParticles>();
 		player.mphtext = mphtext;
 		player.weaponArray = new GameObject[] { shot };
@@ -536,6 +536,15 @@ public static class SceneBuilder
 	static ParticleSystem Particles(string name, GameObject parent)
 	{
 		return Obj(name, parent).AddComponent<ParticleSystem>();
+	}
+
+	// a burst that ends by itself
+	static GameObject OneShot(string name, GameObject parent)
+	{
+		ParticleSystem ps = Particles(name, parent);
+		ps.loop = false;
+		ps.duration = 1f;
+		return ps.gameObject;
 	}
 
 	static Sprite[] Sprites(string prefix, int count)

@@ -71,6 +71,8 @@ public class GameControl : Singleton<GameControl>
 	private Vector3 startpos;
 	private Queue<string> triggertexts = new Queue<string>();
 	private Queue<int> triggerstages = new Queue<int>();
+	private Queue<string> messages = new Queue<string>();
+	private Queue<float> messagesecs = new Queue<float>();
 	private GameObject[] boards;
 	private float[] boardtimers = new float[5];
 
@@ -299,10 +301,25 @@ public class GameControl : Singleton<GameControl>
 		boardtimers[idx] = secs;
 	}
 
+	// a message that comes while another shows waits its turn, so none is overwritten unseen
 	public void startMessage(string message, bool flag, float secs)
 	{
-		messagetext.text = message;
-		showBoard(0, secs);
+		messages.Enqueue(message);
+		messagesecs.Enqueue(secs);
+		if (messages.Count == 1)
+			StartCoroutine(showMessages());
+	}
+
+	IEnumerator showMessages()
+	{
+		while (messages.Count > 0)
+		{
+			messagetext.text = messages.Peek();
+			showBoard(0, messagesecs.Peek());
+			yield return new WaitForSeconds(messagesecs.Peek());
+			messages.Dequeue();
+			messagesecs.Dequeue();
+		}
 	}
 
 	public void showThumbBoard(float secs, bool up)

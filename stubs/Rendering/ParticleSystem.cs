@@ -1,5 +1,6 @@
 // A stand-in for the engine's particle system, not the engine: Play emits a few still particles at the
-// object (when emission is on), Stop and a restarting Simulate remove them; particles do not age.
+// object (when emission is on), Stop and a restarting Simulate remove them; particles do not move on
+// their own. A system that does not loop stops, its particles gone, `duration` seconds after Play.
 using System;
 
 namespace UnityEngine
@@ -23,19 +24,28 @@ namespace UnityEngine
 
 		public float startSize = 1f;
 		public Color startColor = Color.white;
+		public bool loop = true;
+		public float duration = 5f;
 		bool emitting = true, playing;
+		float playedat;
 		Particle[] parts = new Particle[0];
 
 		public EmissionModule emission => new EmissionModule(this);
-		public bool isPlaying => playing;
-		public int particleCount => parts.Length;
-		public bool IsAlive() => playing || parts.Length > 0;
+		public bool isPlaying { get { Age(); return playing; } }
+		public int particleCount { get { Age(); return parts.Length; } }
+		public bool IsAlive() { Age(); return playing || parts.Length > 0; }
+
+		void Age()
+		{
+			if (playing && !loop && Time.time >= playedat + duration) { playing = false; parts = new Particle[0]; }
+		}
 
 		public void Play(bool withChildren = true)
 		{
 			Each(withChildren, ps =>
 			{
 				ps.playing = true;
+				ps.playedat = Time.time;
 				if (!ps.emitting || ps.parts.Length > 0) return;
 				ps.parts = new Particle[3];
 				for (int i = 0; i < ps.parts.Length; i++) ps.parts[i] = new Particle { position = ps.transform.position, startSize = ps.startSize };
@@ -61,6 +71,7 @@ namespace UnityEngine
 
 		public int GetParticles(Particle[] particles)
 		{
+			Age();
 			int n = Math.Min(particles.Length, parts.Length);
 			Array.Copy(parts, particles, n);
 			return n;
