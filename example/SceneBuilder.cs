@@ -324,6 +324,14 @@ public static class SceneBuilder
 			floor.layer = 10;
 			floor.AddComponent<MeshCollider>();
 		}
+		// the duck prefab holds the DuckShoot the stages look for, and a collider standing on the
+		// floor, on layer 8, which shots skip until a duck-shoot stage makes it collidable
+		GameObject duck = (GameObject)Resources.Load("Prefabs/Ducks/DK01");
+		duck.layer = 8;
+		BoxCollider duckbox = duck.AddComponent<BoxCollider>();
+		duckbox.center = new Vector3(0f, 1f, 0f);
+		duckbox.size = new Vector3(1f, 2f, 1f);
+		duck.AddComponent<DuckShoot>();
 		LevelSpawner spawner = Obj("LevelSpawner").AddComponent<LevelSpawner>();
 		spawner.dirlight = sun;
 		spawner.numfloors = 2;

@@ -173,6 +173,7 @@ public class GameControl : Singleton<GameControl>
 		Singleton<LevelSpawner>.Instance.MakeScene();
 		playerobj.transform.position = startpos;
 		Singleton<Player>.Instance.reset();
+		Singleton<Player>.Instance.ballparticles.SetActive(true);
 		Singleton<Scoring>.Instance.resetScores();
 		Singleton<AchievementController>.Instance.resetPlayCounters();
 

@@ -260,7 +260,8 @@ public class Vehicle : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if (isRunning() == false)
+		// The pause is timed in FixedUpdate's isRunning; counting it here too would halve it.
+		if (bHit == true || isRunning() == false)
 		{
 			return;
 		}
