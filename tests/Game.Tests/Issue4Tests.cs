@@ -53,10 +53,15 @@ public class Issue4Tests : GameTest
 		Assert.Equal(-2f, Ball.position.x, 2);
 		Do("swipe right", "wait 0.3", "swipe right", "wait 0.3", "swipe right", "wait 0.3");
 		Assert.Equal(2f, Ball.position.x, 2);
-		Do("swipe up");
-		Assert.True(rb.velocity.y > 0f);
-		Do("wait 0.3", "swipe down");
-		Assert.True(rb.velocity.y < 0f);
+		for (int i = 0; i < 3; i++)
+			Do("swipe up", "wait 1");
+		Assert.True(Ball.position.y > 5f);	// a roll bounces no higher than 1.2
+		float vy = rb.velocity.y;
+		Do("swipe up");	// no jumps left: gravity alone
+		Assert.InRange(rb.velocity.y, vy - 2f, vy - 1f);
+		vy = rb.velocity.y;
+		Do("swipe down");
+		Assert.True(rb.velocity.y < vy - 5f);
 		Do("contact exit TimeBox");	// a checkpoint: 10 coins
 		Do("wait " + (Get<GameSettings>().starttime + 11));
 		Assert.False(gc.started);
@@ -96,5 +101,39 @@ public class Issue4Tests : GameTest
 		Assert.Contains(Spawned("FL0"), p => p.transform.position.z > cam + 100f);
 		Assert.Contains(Spawned("TB0"), p => p.transform.position.z > cam + 900f);
 		Assert.Contains(Spawned("TN0"), p => p.transform.position.z > cam + 100f);
+	}
+
+	[Fact]
+	public void WithoutATouchThePushDecaysAndTheBallsTopSpeedHolds()
+	{
+		Rigidbody rb = GC.getPlayerRigidBody();
+		Do("click GameControl.playPressed", "tap", "tap", "tap", "wait 1");
+		float vz = rb.velocity.z;
+		Assert.True(vz > 1f);
+		Do("wait 1");
+		Assert.Equal(vz, rb.velocity.z, 2);
+		for (int i = 0; i < 40; i++)
+			Do("tap");
+		Assert.InRange(GC.getMph(), 140f, 152f);	// ball 0: maxspeed 150
+	}
+
+	[Fact]
+	public void TheNextRunStartsAfresh()
+	{
+		Rigidbody rb = GC.getPlayerRigidBody();
+		Do("click GameControl.playPressed", "tap", "swipe left", "swipe up", "swipe up", "swipe up", "contact enter emsbox");
+		Assert.False(GC.isFlickUpActive());
+		Do("wait " + Get<GameSettings>().starttime);
+		Assert.False(GC.started);
+
+		Do("click GameControl.playPressed");
+		Assert.True(GC.started && GC.isFlickUpActive());
+		Assert.Equal(0, GC.getDifficulty());
+		Assert.Equal(new Vector3(0f, 1f, 0f), Ball.position);
+		Assert.Equal(Vector3.zero, rb.velocity);
+		Assert.Contains(Spawned("FL0"), f => f.transform.position.z == 0f);
+		Assert.Contains("TimeText: " + Get<GameSettings>().starttime, Do("wait 0.1", "show"));
+		Do("swipe right", "wait 0.3");
+		Assert.Equal(2f, Ball.position.x, 2);
 	}
 }
