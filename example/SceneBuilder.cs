@@ -50,8 +50,11 @@ public static class SceneBuilder
 
 		GameObject playerobj = Obj("Player");
 		playerobj.layer = PlayerLayer;
-		playerobj.transform.position = new Vector3(0f, 1f, 0f);
-		playerobj.AddComponent<Rigidbody>();
+		// at rest at ground level (y 0, as Player's own floor check has it) until a run starts and
+		// Player.reset frees it: the stand-in has no contacts to hold it there, and the menu camera,
+		// following it, looks at the ball screen
+		playerobj.transform.position = Vector3.zero;
+		playerobj.AddComponent<Rigidbody>().isKinematic = true;
 		playerobj.AddComponent<SphereCollider>();
 		playerobj.AddComponent<MeshFilter>();
 		playerobj.AddComponent<Renderer>();
@@ -253,8 +256,9 @@ public static class SceneBuilder
 		GameObject snow = Particles("SnowParticles", ballfx).gameObject;
 		snow.AddComponent<SceneParticles>();
 
-		// ---- lottery (shown by nothing in the game yet)
-		GameObject lotto = Obj("LottoMachine", null, false);
+		// ---- lottery: the machine stands in the scene, spinning until a ball drops into its box
+		GameObject lotto = Obj("LottoMachine");
+		lotto.transform.position = new Vector3(-60f, 0f, 0f);	// off the course
 		LottoMachineController lottocontrol = lotto.AddComponent<LottoMachineController>();
 		lottocontrol.drum = Obj("Drum", lotto).transform;
 		GameObject capture = Obj("LottoCaptureBox", lotto);
@@ -276,6 +280,7 @@ public static class SceneBuilder
 		Obj("AchievementController").AddComponent<AchievementController>();
 		Obj("AnalyticsController").AddComponent<AnalyticsController>();
 		Obj("AppstoreHandler").AddComponent<AppstoreHandler>();
+		Obj("AppstoreTestScene").AddComponent<AppstoreTestScene>();
 		Obj("Finder").AddComponent<Finder>();
 		Obj("Setter").AddComponent<Setter>();
 		Obj("SpaceControl").AddComponent<SpaceControl>();
@@ -363,6 +368,7 @@ public static class SceneBuilder
 
 		BallSelection bs = selector.AddComponent<BallSelection>();
 		bs.theballs = balls;
+		bs.movespeed = 40f;	// a 200-pixel swipe moves the carousel about one ball
 		bs.theballs_locked = new int[NumBalls];
 		bs.theballs_buy = new int[NumBalls];
 		bs.theballs_coins = new int[NumBalls];

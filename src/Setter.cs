@@ -78,6 +78,7 @@ public class Setter :  Singleton<Setter>
         if (gobj != null && spriteref != null)
         {
             gobj.sprite = spriteref;
+            return 1;
         }
         return -1;
     }
@@ -88,6 +89,7 @@ public class Setter :  Singleton<Setter>
         if (gobj != null && spriteref != null)
         {
             gobj.sprite = spriteref;
+            return 1;
         }
         return -1;
     }

@@ -86,8 +86,10 @@ namespace UnityEngine
 		public string text = "";
 	}
 
+	// an asset: Resources.FindObjectsOfTypeAll finds the sprites made so far
 	public class Sprite : Object
 	{
+		public Sprite() { EngineHost.assets.Add(this); }
 	}
 
 	public class Font : Object
