@@ -44,16 +44,16 @@ public static class SceneBuilder
 		cam.transform.position = new Vector3(0f, 4f, -6f);
 		cam.AddComponent<Camera>();
 		AutoCam autocam = cam.AddComponent<AutoCam>();
+		autocam.height = 2f;	// the menu's: level with the ball screen's middle ball (a run sets 3)
 
 		Light sun = Obj("Directional Light").AddComponent<Light>();
 		sun.transform.rotation = Quaternion.Euler(50f, -30f, 0f);
 
 		GameObject playerobj = Obj("Player");
 		playerobj.layer = PlayerLayer;
-		// at rest at ground level (y 0, as Player's own floor check has it) until a run starts and
-		// Player.reset frees it: the stand-in has no contacts to hold it there, and the menu camera,
-		// following it, looks at the ball screen
-		playerobj.transform.position = Vector3.zero;
+		// at rest until a run starts and Player.reset frees it: the stand-in has no contacts to hold
+		// it on the ground, and the menu camera follows it
+		playerobj.transform.position = new Vector3(0f, 1f, 0f);
 		playerobj.AddComponent<Rigidbody>().isKinematic = true;
 		playerobj.AddComponent<SphereCollider>();
 		playerobj.AddComponent<MeshFilter>();
