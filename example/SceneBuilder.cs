@@ -44,14 +44,17 @@ public static class SceneBuilder
 		cam.transform.position = new Vector3(0f, 4f, -6f);
 		cam.AddComponent<Camera>();
 		AutoCam autocam = cam.AddComponent<AutoCam>();
+		autocam.height = 2f;	// the menu's: level with the ball screen's middle ball (a run sets 3)
 
 		Light sun = Obj("Directional Light").AddComponent<Light>();
 		sun.transform.rotation = Quaternion.Euler(50f, -30f, 0f);
 
 		GameObject playerobj = Obj("Player");
 		playerobj.layer = PlayerLayer;
+		// at rest until a run starts and Player.reset frees it: the stand-in has no contacts to hold
+		// it on the ground, and the menu camera follows it
 		playerobj.transform.position = new Vector3(0f, 1f, 0f);
-		playerobj.AddComponent<Rigidbody>();
+		playerobj.AddComponent<Rigidbody>().isKinematic = true;
 		playerobj.AddComponent<SphereCollider>();
 		playerobj.AddComponent<MeshFilter>();
 		playerobj.AddComponent<Renderer>();
@@ -253,8 +256,9 @@ public static class SceneBuilder
 		GameObject snow = Particles("SnowParticles", ballfx).gameObject;
 		snow.AddComponent<SceneParticles>();
 
-		// ---- lottery (shown by nothing in the game yet)
-		GameObject lotto = Obj("LottoMachine", null, false);
+		// ---- lottery: the machine stands in the scene, spinning until a ball drops into its box
+		GameObject lotto = Obj("LottoMachine");
+		lotto.transform.position = new Vector3(-60f, 0f, 0f);	// off the course
 		LottoMachineController lottocontrol = lotto.AddComponent<LottoMachineController>();
 		lottocontrol.drum = Obj("Drum", lotto).transform;
 		GameObject capture = Obj("LottoCaptureBox", lotto);
@@ -276,6 +280,7 @@ public static class SceneBuilder
 		Obj("AchievementController").AddComponent<AchievementController>();
 		Obj("AnalyticsController").AddComponent<AnalyticsController>();
 		Obj("AppstoreHandler").AddComponent<AppstoreHandler>();
+		Obj("AppstoreTestScene").AddComponent<AppstoreTestScene>();
 		Obj("Finder").AddComponent<Finder>();
 		Obj("Setter").AddComponent<Setter>();
 		Obj("SpaceControl").AddComponent<SpaceControl>();
@@ -371,6 +376,7 @@ public static class SceneBuilder
 
 		BallSelection bs = selector.AddComponent<BallSelection>();
 		bs.theballs = balls;
+		bs.movespeed = 40f;	// a 200-pixel swipe moves the carousel about one ball
 		bs.theballs_locked = new int[NumBalls];
 		bs.theballs_buy = new int[NumBalls];
 		bs.theballs_coins = new int[NumBalls];
