@@ -50,8 +50,11 @@ public static class SceneBuilder
 
 		GameObject playerobj = Obj("Player");
 		playerobj.layer = PlayerLayer;
-		playerobj.transform.position = new Vector3(0f, 1f, 0f);
-		playerobj.AddComponent<Rigidbody>();
+		// at rest at ground level (y 0, as Player's own floor check has it) until a run starts and
+		// Player.reset frees it: the stand-in has no contacts to hold it there, and the menu camera,
+		// following it, looks at the ball screen
+		playerobj.transform.position = Vector3.zero;
+		playerobj.AddComponent<Rigidbody>().isKinematic = true;
 		playerobj.AddComponent<SphereCollider>();
 		playerobj.AddComponent<MeshFilter>();
 		playerobj.AddComponent<Renderer>();
@@ -169,8 +172,8 @@ public static class SceneBuilder
 		twerkerslider.AddComponent<Slider>().maxValue = 200f;
 		GameObject twerkerinput = Label("TwerkerInputText", twerkUI).gameObject;
 
-		// ---- the ball screen: the balls and their UI hide with the selector
-		GameObject selector = Obj("BallSelection", null, false);
+		// ---- the ball screen: the balls and their UI hide with the selector (once its Start has run)
+		GameObject selector = Obj("BallSelection");
 		selector.AddComponent<LineRenderer>();
 		GameObject[] balls = new GameObject[NumBalls];
 		for (int i = 0; i < NumBalls; i++)
@@ -220,8 +223,10 @@ public static class SceneBuilder
 		GameObject[] trailbuttons = new GameObject[NumTrails];
 		for (int i = 0; i < NumTrails; i++)
 			trailbuttons[i] = UI("TrailButton" + i, ballui);
-		// one item button: the item sprites are missing art, so the bundles hold none to show
-		GameObject[] sitembuttons = { Img("SelfieItemButton0", ballui).gameObject };
+		// a button for each of a pack's two items, and one more
+		GameObject[] sitembuttons = new GameObject[3];
+		for (int i = 0; i < sitembuttons.Length; i++)
+			sitembuttons[i] = Img("SelfieItemButton" + i, ballui).gameObject;
 		GameObject uiSelfie = UI("SelfieUI", ballcanvas);
 		GameObject bscard = Img("BSCardImage", ballcanvas).gameObject;
 		Text bsitemtext = Label("BSItemText", bscard);
@@ -363,6 +368,7 @@ public static class SceneBuilder
 
 		BallSelection bs = selector.AddComponent<BallSelection>();
 		bs.theballs = balls;
+		bs.movespeed = 40f;	// a 200-pixel swipe moves the carousel about one ball
 		bs.theballs_locked = new int[NumBalls];
 		bs.theballs_buy = new int[NumBalls];
 		bs.theballs_coins = new int[NumBalls];
@@ -379,6 +385,12 @@ public static class SceneBuilder
 			bs.theballs_codes[i] = "";
 			bs.theballs_sprite[i] = new Sprite { name = balls[i].name };
 		}
+		// the rare balls are sold in the store too
+		foreach (int i in new int[] { 23, 29, 40, SelfieBall })
+		{
+			bs.theballs_buy[i] = 1;
+			bs.theballs_codes[i] = "ball" + i;
+		}
 		bs.theballs_night[10] = true;
 		bs.theballsceneparticles[10] = snow;
 		bs.sceneparticles = new GameObject[] { snow };
@@ -389,6 +401,14 @@ public static class SceneBuilder
 		bs.selfiepackcodes = new string[] { "", "selfiepack01" };
 		bs.selfiepacklocked = new int[] { 0, 1 };
 		bs.selfiepackcoins = new int[] { 0, 500 };
+		// each pack's items (missing art: blank meshes and icons) where BallSelection loads them
+		for (int b = 0; b < bs.selfiepackcodes.Length; b++)
+			for (int i = 1; i <= 2; i++)
+			{
+				string item = "Bundle" + b.ToString("D2") + "/Item" + i;
+				EngineHost.AddResource("Bundles/Models/" + item, new Mesh { name = item });
+				EngineHost.AddResource("Bundles/Sprites/" + item, new Sprite { name = item });
+			}
 		bs.trailcolors = new Color[] { Color.red, new Color(1f, 0.5f, 0f), Color.yellow, Color.green, Color.cyan, Color.blue, Color.magenta, Color.white };
 		bs.buyButton = buybutton.AddComponent<Button>();
 		bs.coinButton = coinbuybutton.AddComponent<Button>();

@@ -91,6 +91,8 @@ public class GameControl : Singleton<GameControl>
 		yield return null;
 		Singleton<BallSelection>.Instance.setupBallSettings();
 		Singleton<BallSelection>.Instance.playWithBall(PlayerPrefs.GetInt("ballselected", 0));
+		// the menu first: the ball screen, whose Start has loaded the selfie, waits for its button
+		Singleton<BallSelection>.Instance.HideSelector();
 	}
 
 	void Update()

@@ -129,6 +129,13 @@ namespace UnityEngine
 			objects.Add(g);
 		}
 
+		/// <summary>Places an asset of the scene's art at a Resources path (missing art: a blank one), for Load and LoadAll.</summary>
+		public static void AddResource(string path, Object asset)
+		{
+			assets.Add(asset);
+			Resources.cache[path] = asset;
+		}
+
 		internal static void MakeAsset(GameObject g)
 		{
 			g.inScene = false;

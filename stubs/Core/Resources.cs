@@ -44,7 +44,9 @@ namespace UnityEngine
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
 			string dir = Path.Combine(Root, path);
-			if (!typeof(T).IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir)) return new T[0];
+			// no data folder: the art the start placed under the path (EngineHost.AddResource), if any
+			if (!typeof(T).IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir))
+				return cache.Where(kv => kv.Key.StartsWith(path + "/")).Select(kv => kv.Value).OfType<T>().ToArray();
 			return Directory.GetFiles(dir).Select(f => (T)Load(Path.Combine(path, Path.GetFileNameWithoutExtension(f)).Replace('\\', '/'))).ToArray();
 		}
 

@@ -72,7 +72,8 @@ namespace UnityEngine
 
 		public string deviceName = "";
 		public bool isPlaying { get; private set; }
-		public int videoRotationAngle => 0;
+		// a phone held upright: its camera's picture comes a quarter turn round
+		public int videoRotationAngle => 90;
 
 		public WebCamTexture()
 		{

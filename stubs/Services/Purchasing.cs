@@ -92,6 +92,11 @@ namespace UnityEngine.Purchasing
 		// reports OnInitialized at once with the added products: available, no receipt
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
+			if (StoreStandIn.Unreachable)
+			{
+				StoreStandIn.current = null;
+				return;
+			}
 			StoreStandIn store = new StoreStandIn(listener, builder.definitions.Select(d => new Product(d)).ToArray());
 			StoreStandIn.current = store;
 			listener.OnInitialized(store, store);
@@ -114,6 +119,9 @@ namespace UnityEngine.Purchasing
 		// unpaid: every purchase is declined
 		public void InitiatePurchase(Product product) { listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined); }
 		public void InitiatePurchase(string productId) { InitiatePurchase(products.WithID(productId)); }
+
+		// FOR TESTS ONLY: while set, Initialize gets no answer, as when the service cannot be reached.
+		public static bool Unreachable;
 
 		// FOR TESTS ONLY: delivers a paid purchase of the product to the listener of the last Initialize.
 		public static PurchaseProcessingResult Pay(string productId) => current.listener.ProcessPurchase(new PurchaseEventArgs(Find(productId)));
