@@ -6,7 +6,7 @@ using Xunit;
 
 public class Issue8Tests : GameTest
 {
-	const string Trials = "com.galvodor.skillyball.unlocktrials";
+	static string Trials => Get<Purchaser>().kProductIDUnlockTrials;
 
 	public Issue8Tests() => NewApp();
 
