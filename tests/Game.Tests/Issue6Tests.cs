@@ -203,6 +203,7 @@ public class Issue6Tests : GameTest
 		ProximitySound far = Place<ProximitySound>("Far", cam.position + new Vector3(0f, 0f, 41f));
 		far.type = ProximitySound.proximitytype.largevehicle;
 		ProximitySound inside = Place<ProximitySound>("Inside", cam.position + new Vector3(0f, 0f, 0.1f));
+		inside.transform.parent = cam;	// the camera moves; this stays inside its near clip plane
 		inside.type = ProximitySound.proximitytype.fire;
 		Do("wait 0.1");
 		Assert.Null(Playing("largev"));
