@@ -1319,6 +1319,7 @@ public class BallSelection : Singleton<BallSelection>
     
     public void failedtobuyHighlightedObject()
     {
+        Singleton<UIController>.Instance.ShowUIPopup( Singleton<SBStrings>.Instance.GetString( SBStrings.eString.ePURCHASERETRY ), 0 );
     }
     
     public void boughtHighlightedObject()

@@ -47,6 +47,7 @@ public class Issue8Tests : GameTest
 		string log = Do("click BallSelection.selectBall 1", "wait 0.5");
 		Assert.Contains("OnPurchaseFailed: FAIL. Product: 'ball58', PurchaseFailureReason: PaymentDeclined", log);
 		Assert.Equal(1, bs.theballs_locked[58]);
+		Assert.Contains("PopupText: " + Str(SBStrings.eString.ePURCHASERETRY), Do("show"));
 
 		for (int i = 0; i < bs.theballs_codes.Length; i++)
 			if (bs.theballs_codes[i] != "")
