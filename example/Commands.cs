@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -162,7 +161,9 @@ public static class Commands
 			}
 			catch (TargetInvocationException e)
 			{
-				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				// as the engine does with a handler that throws: printed, counted, and the game goes on
+				EngineHost.Errors++;
+				Console.Error.WriteLine(e.InnerException);
 			}
 			return;
 		}

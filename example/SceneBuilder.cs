@@ -197,13 +197,15 @@ public static class SceneBuilder
 		GameObject ballcanvas = Canvas("BallSelectCanvas");
 		GameObject buybutton = UI("BuyButton", ballcanvas);
 		buybutton.tag = "UITween";
-		Label("BuyLabel", buybutton);
+		// the labels sit on the buttons: going off hides a tween's children, and LanguageChanges
+		// still reads them
+		buybutton.AddComponent<Text>().font = uifont;
 		GameObject pricepanel = UI("PricePanel", ballcanvas);
 		pricepanel.tag = "UITween";
 		Text buytext = Label("PriceText", pricepanel);
 		GameObject coinbuybutton = UI("CoinBuyButton", ballcanvas);
 		coinbuybutton.tag = "UITween";
-		Label("UseCoinsLabel", coinbuybutton);
+		coinbuybutton.AddComponent<Text>().font = uifont;
 		GameObject coinpricepanel = UI("CoinPricePanel", ballcanvas);
 		coinpricepanel.tag = "UITween";
 		Text coinpricetext = Label("CoinPriceText", coinpricepanel);

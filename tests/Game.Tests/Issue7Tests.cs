@@ -116,7 +116,7 @@ public class Issue7Tests : GameTest
 	public void ChangingTheLanguageRefillsTheTextsAndSwapsTheFonts()
 	{
 		GameControl gc = Get<GameControl>();
-		string s = Do("click LanguageChanges.changeLanguage 4", "show");
+		string s = Do("wait 2", "click LanguageChanges.changeLanguage 4", "show");	// the ball screen has gone off
 		string[] ru = SBStrings.russianStrings;
 		Assert.Contains("PracticeTitleText: " + ru[(int)SBStrings.eString.ePRACTICETITLE], s);
 		Assert.Contains("ShipText: " + ru[(int)SBStrings.eString.eChooseAShip], s);
