@@ -209,7 +209,11 @@ public class GameControl : Singleton<GameControl>
 		recommendedball = Singleton<BallSelection>.Instance.getRandomLockedBall(coinscollected);
 		if (recommendedball == -1)
 			recommendedball = Singleton<BallSelection>.Instance.getRandomAnyLockedBall();
-		selfiepackrecommended = recommendedball == -1 && Singleton<BallSelection>.Instance.SelfieBallIsUnlocked() && Singleton<BallSelection>.Instance.getRecommendedBundleToBuy() != -1;
+		int bundle = recommendedball == -1 && Singleton<BallSelection>.Instance.SelfieBallIsUnlocked() ? Singleton<BallSelection>.Instance.getRecommendedBundleToBuy() : -1;
+		selfiepackrecommended = bundle != -1;
+		// the pack's first item is the one the progress screen puts on the selfie ball
+		if (selfiepackrecommended)
+			Singleton<BallSelection>.Instance.setSelfieIndexes(bundle, 1);
 		if (recommendedball == -1)
 			recommendedball = Singleton<BallSelection>.Instance.currentlyplayingwith;
 
