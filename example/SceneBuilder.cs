@@ -448,7 +448,7 @@ public static class SceneBuilder
 		Player player = playerobj.AddComponent<Player>();
 		player.shadowprojector = Obj("ShadowProjector", effects);
 		player.vortexparticles = Particles("VortexParticles", effects).gameObject;
-		player.hitparticles = Particles("HitParticles", effects).gameObject;
+		player.hitparticles = OneShot("HitParticles", effects);
 		player.speedparticles = Particles("SpeedParticles", effects).gameObject;
 		player.shieldparticles = Particles("ShieldParticles", effects).gameObject;
 		player.puffparticles = OneShot("PuffParticles", effects);

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Player paths found by exploring the start, each once throwing.
+/// Player paths found by exploring the start.
 /// </summary>
 public class ExploreTests : GameTest
 {
@@ -19,5 +19,22 @@ public class ExploreTests : GameTest
 		Assert.Equal(SceneBuilder.SelfieBall, Get<BallSelection>().currentlyplayingwith);
 		GameObject hat = GameObject.Find("Hat");	// active ones only
 		Assert.Equal("Bundle01/Item1", hat.GetComponent<MeshFilter>().mesh.name);
+	}
+
+	// the hit effect is a burst: a knock after it has died away plays it again
+	[Fact]
+	public void EachKnockAbove80MphPlaysTheHitEffect()
+	{
+		ParticleSystem hit = Get<Player>().hitparticles.GetComponent<ParticleSystem>();
+		Rigidbody rb = Get<GameControl>().getPlayerRigidBody();
+		Do("click GameControl.playPressed", "wait 0.5");
+		rb.velocity = new Vector3(0f, 0f, 50f);
+		Do("contact hit CrateA", "wait 0.1");
+		Assert.True(hit.isPlaying);
+		Do("wait 2");
+		Assert.False(hit.isPlaying);
+		rb.velocity = new Vector3(0f, 0f, 50f);
+		Do("contact hit CrateB", "wait 0.1");
+		Assert.True(hit.isPlaying);
 	}
 }
