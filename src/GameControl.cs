@@ -69,6 +69,7 @@ public class GameControl : Singleton<GameControl>
 	private int recommendedball;
 	private bool selfiepackrecommended;
 	private Vector3 startpos;
+	private float menucamheight;
 	private Queue<string> triggertexts = new Queue<string>();
 	private Queue<int> triggerstages = new Queue<int>();
 	private Queue<string> messages = new Queue<string>();
@@ -79,6 +80,7 @@ public class GameControl : Singleton<GameControl>
 	void Start()
 	{
 		startpos = playerobj.transform.position;
+		menucamheight = Camera.main.GetComponent<AutoCam>().height;
 		coinscollected = PlayerPrefs.GetInt("coins", 0);
 		boards = new GameObject[] { messageboard, thumbupboard, thumbdownboard, welldoneboard, noticeboard };
 		setupInstructionText();
@@ -200,6 +202,12 @@ public class GameControl : Singleton<GameControl>
 			Singleton<Player>.Instance.restoreMovement();
 		}
 		Singleton<Player>.Instance.setFiring(false);
+		// the ball goes back to its start and rests there, and the camera to the menu's height,
+		// where the menu's ball screen stands
+		playerobj.transform.position = startpos;
+		getPlayerRigidBody().velocity = Vector3.zero;
+		Singleton<Player>.Instance.stopMovement();
+		SetCameraHeight(menucamheight);
 
 		coinscollected += runcoins;
 		runcoins = 0;

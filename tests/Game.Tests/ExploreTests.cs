@@ -37,4 +37,16 @@ public class ExploreTests : GameTest
 		Do("contact hit CrateB", "wait 0.1");
 		Assert.True(hit.isPlaying);
 	}
+
+	// a run's end puts the ball back at rest at its start, under the menu's camera: the ball
+	// screen's carousel turns as it does before any run
+	[Fact]
+	public void AfterARunTheBallRestsAndTheBallScreenStillTurns()
+	{
+		Do("click GameControl.playPressed", "swipe left", "wait " + (Get<GameSettings>().starttime + 5));
+		Assert.Contains("MphText: 0", Do("show"));
+		string s = Do("click BallSelection.ShowSelector", "wait 1", "swipe right", "wait 2", "show");
+		Assert.Contains("BallNameText: Ball", s);
+		Assert.DoesNotContain("BallNameText: Ball00", s);
+	}
 }
