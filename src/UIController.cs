@@ -493,9 +493,6 @@ public class UIController : Singleton<UIController>
     {
         popuplock = false;
         makeUIPopupAllActive(false);
-        // The string overload only stops coroutines started by name. TimedCloseUIPopup is started
-        // from an IEnumerator, so this call may not cancel it, and an earlier timer could close a
-        // newer popup.
         StopCoroutine("TimedCloseUIPopup");
     }
     /// <summary>
@@ -538,7 +535,7 @@ public class UIController : Singleton<UIController>
         uiPopupText.text = message;
         if (popuptype == 0)
         {
-            StartCoroutine(TimedCloseUIPopup());
+            StartCoroutine("TimedCloseUIPopup");
         }
     }
     IEnumerator TimedCloseUIPopup()

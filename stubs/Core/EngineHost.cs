@@ -208,15 +208,15 @@ namespace UnityEngine
 			if (result is IEnumerator routine) StartRoutine(b, routine);
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour b, IEnumerator routine)
+		// method: the name it was started by, which alone StopCoroutine(string) stops
+		internal static Coroutine StartRoutine(MonoBehaviour b, IEnumerator routine, string method = null)
 		{
 			if (!b.go.activeInHierarchy)
 			{
 				Console.Error.WriteLine("Coroutine couldn't be started because the game object '" + b.name + "' is inactive!");
 				return null;
 			}
-			string n = routine.GetType().Name;
-			var c = new Coroutine { owner = b, routine = routine, method = n.StartsWith("<") ? n.Substring(1, n.IndexOf('>') - 1) : n };
+			var c = new Coroutine { owner = b, routine = routine, method = method };
 			routines.Add(c);
 			Advance(c);
 			return c;

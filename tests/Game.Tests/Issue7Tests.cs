@@ -98,6 +98,10 @@ public class Issue7Tests : GameTest
 		UIController ui = Get<UIController>();
 		Assert.Contains("PopupText: Hello there", Do("click UIController.ShowUIPopup Hello there", "wait 3.9", "show"));
 		Assert.DoesNotContain("PopupText", Do("wait 0.2", "show"));
+		// closing a popup stops its timer, which would otherwise close the next one early
+		Do("click UIController.ShowUIPopup First", "wait 1", "click UIController.CloseUIPopup", "wait 2", "click UIController.ShowUIPopup Second", "wait 2");
+		Assert.Contains("PopupText: Second", Do("show"));
+		Do("click UIController.CloseUIPopup");
 
 		// nothing in the game shows the two questions yet: the test asks them
 		ui.ShowUIPopup(En(SBStrings.eString.eRatePopup), 1);
