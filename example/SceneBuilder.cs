@@ -193,7 +193,7 @@ public static class SceneBuilder
 		GameObject selectwall = Obj("SelectWall", selector);
 		selectwall.transform.position = new Vector3(0f, 2.44f, 2f);
 
-		// the ball screen's UI is a canvas of its own: its labels must be active for LanguageChanges
+		// the ball screen's UI is a canvas of its own
 		GameObject ballcanvas = Canvas("BallSelectCanvas");
 		GameObject buybutton = UI("BuyButton", ballcanvas);
 		buybutton.tag = "UITween";

@@ -87,17 +87,14 @@ public class Finder : Singleton<Finder>
 		List<GameObject> children = new List<GameObject>();
 		if (gobj != null)
 		{
-			AddChildren(gobj.transform, children);
+			foreach (Transform child in gobj.GetComponentsInChildren<Transform>(true))
+			{
+				if (child != gobj.transform)
+				{
+					children.Add(child.gameObject);
+				}
+			}
 		}
 		return children;
-	}
-
-	private void AddChildren(Transform parent, List<GameObject> children)
-	{
-		foreach (Transform child in parent)
-		{
-			children.Add(child.gameObject);
-			AddChildren(child, children);
-		}
 	}
 }

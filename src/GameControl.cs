@@ -72,8 +72,7 @@ public class GameControl : Singleton<GameControl>
 	private float menucamheight;
 	private Queue<string> triggertexts = new Queue<string>();
 	private Queue<int> triggerstages = new Queue<int>();
-	private Queue<string> messages = new Queue<string>();
-	private Queue<float> messagesecs = new Queue<float>();
+	private Queue<KeyValuePair<string, float>> messages = new Queue<KeyValuePair<string, float>>();
 	private GameObject[] boards;
 	private float[] boardtimers = new float[5];
 
@@ -319,8 +318,7 @@ public class GameControl : Singleton<GameControl>
 	// a message that comes while another shows waits its turn, so none is overwritten unseen
 	public void startMessage(string message, bool flag, float secs)
 	{
-		messages.Enqueue(message);
-		messagesecs.Enqueue(secs);
+		messages.Enqueue(new KeyValuePair<string, float>(message, secs));
 		if (messages.Count == 1)
 			StartCoroutine(showMessages());
 	}
@@ -329,11 +327,11 @@ public class GameControl : Singleton<GameControl>
 	{
 		while (messages.Count > 0)
 		{
-			messagetext.text = messages.Peek();
-			showBoard(0, messagesecs.Peek());
-			yield return new WaitForSeconds(messagesecs.Peek());
+			KeyValuePair<string, float> next = messages.Peek();
+			messagetext.text = next.Key;
+			showBoard(0, next.Value);
+			yield return new WaitForSeconds(next.Value);
 			messages.Dequeue();
-			messagesecs.Dequeue();
 		}
 	}
 

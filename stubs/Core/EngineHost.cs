@@ -62,11 +62,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in objects.Concat(assets.OfType<GameObject>()))
-				foreach (GameObject t in g.Tree())
-				{
-					t.destroyed = true;
-					foreach (Component c in t.comps) c.destroyed = true;
-				}
+				MarkDestroyed(g.Tree());
 			foreach (Object o in assets) o.destroyed = true;
 			objects.Clear(); assets.Clear(); behaviours.Clear(); routines.Clear(); doomed.Clear();
 			Resources.cache.Clear();
@@ -185,7 +181,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static MethodInfo Method(Type type, string name)
+		internal static MethodInfo Method(Type type, string name)
 		{
 			if (!methods.TryGetValue((type, name), out MethodInfo m))
 			{
@@ -271,11 +267,7 @@ namespace UnityEngine
 					foreach (MonoBehaviour b in t.comps.OfType<MonoBehaviour>().ToArray())
 						if (b.awoken) Call(b, "OnDestroy");
 				g.transform.p?.kids.Remove(g.transform);
-				foreach (GameObject t in tree)
-				{
-					t.destroyed = true;
-					foreach (Component c in t.comps) c.destroyed = true;
-				}
+				MarkDestroyed(tree);
 				StopRoutines(c => c.owner.destroyed);
 			}
 			else if (obj is Component c)
@@ -291,6 +283,15 @@ namespace UnityEngine
 				c.go.comps.Remove(c);
 			}
 			else obj.destroyed = true;
+		}
+
+		private static void MarkDestroyed(List<GameObject> tree)
+		{
+			foreach (GameObject t in tree)
+			{
+				t.destroyed = true;
+				foreach (Component c in t.comps) c.destroyed = true;
+			}
 		}
 
 		internal static IEnumerable<Object> Find(Type type, bool all)

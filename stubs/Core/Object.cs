@@ -83,7 +83,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine);
 
 		public Coroutine StartCoroutine(string methodName) =>
-			EngineHost.StartRoutine(this, (IEnumerator)GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(this, null), methodName);
+			EngineHost.StartRoutine(this, (IEnumerator)EngineHost.Method(GetType(), methodName).Invoke(this, null), methodName);
 
 		public void StopCoroutine(IEnumerator routine) => EngineHost.StopRoutines(c => ReferenceEquals(c.owner, this) && c.routine == routine);
 
