@@ -109,10 +109,16 @@ public static class Commands
 
 	/// <summary>
 	/// Calls a public handler of the scene's component of that class, as its button, slider or
-	/// input field would, with the argument converted to the parameter's type.
+	/// input field would, with the argument converted to the parameter's type. Only the handlers
+	/// that a control of the scene calls can be clicked.
 	/// </summary>
 	static void Click(string target, string arg)
 	{
+		if (!SceneBuilder.Controls.Contains(target))
+		{
+			Console.WriteLine("click: no control of the scene calls " + target);
+			return;
+		}
 		int dot = target.LastIndexOf('.');
 		Type type = dot > 0 ? FindType(target.Substring(0, dot)) : null;
 		if (type == null)
@@ -191,8 +197,9 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// Reports a trigger entered or left, or a collision, to the object `on`, as the engine does
-	/// when the ball meets a course piece. A missing piece is made as a box beside that object.
+	/// Reports a trigger entered or left, or a collision, to the object `on` (the one nearest the
+	/// ball), as the engine does when the ball meets a course piece (the one nearest `on`). A
+	/// missing piece is made as a box beside that object.
 	/// </summary>
 	static void Contact(string kind, string name, string on)
 	{
@@ -201,13 +208,14 @@ public static class Commands
 			Console.WriteLine("usage: contact enter|exit|hit NAME [ON]");
 			return;
 		}
-		GameObject target = GameObject.Find(on);
+		GameObject ball = GameObject.Find("Player");
+		GameObject target = Nearest(on, ball != null ? ball.transform.position : Vector3.zero);
 		if (target == null)
 		{
 			Console.WriteLine("contact: no active object named " + on);
 			return;
 		}
-		GameObject other = GameObject.Find(name);
+		GameObject other = Nearest(name, target.transform.position);
 		if (other == null)
 		{
 			other = new GameObject(name);
@@ -229,6 +237,24 @@ public static class Commands
 		{
 			target.SendMessage(kind == "enter" ? "OnTriggerEnter" : "OnTriggerExit", col);
 		}
+	}
+
+	/// <summary>
+	/// The active object named `name`, or a spawned copy of it (the name followed by "(Clone)"s),
+	/// nearest to `near`; null if there is none.
+	/// </summary>
+	static GameObject Nearest(string name, Vector3 near)
+	{
+		GameObject best = null;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+		{
+			string found = t.name;
+			while (found.EndsWith("(Clone)"))
+				found = found.Substring(0, found.Length - "(Clone)".Length);
+			if (found == name && (best == null || (t.position - near).sqrMagnitude < (best.transform.position - near).sqrMagnitude))
+				best = t.gameObject;
+		}
+		return best;
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -21,6 +22,9 @@ public static class SceneBuilder
 	static Font uifont;
 	static Vector3 screenmid = new Vector3(540f, 960f, 0f);
 
+	/// <summary>The handlers, as `Class.method`, that the scene's buttons, sliders and input fields call.</summary>
+	public static readonly HashSet<string> Controls = new HashSet<string>();
+
 	/// <summary>
 	/// Drops whatever scene there was and loads a new main scene (Awake and OnEnable run once every
 	/// field is set), then runs the two frames the engine shows before a finger can reach the screen:
@@ -37,6 +41,7 @@ public static class SceneBuilder
 	static void BuildObjects()
 	{
 		uifont = new Font { name = "Blueberry" };
+		Controls.Clear();
 
 		// ---- world
 		GameObject cam = Obj("Main Camera");
@@ -67,6 +72,10 @@ public static class SceneBuilder
 
 		GameObject effects = Obj("PlayerEffects");
 		Obj("PlayerLight", effects).AddComponent<SetPosToPlayer>();
+		Obj("BallChain", effects).AddComponent<BallChain>();
+		GameObject wormhole = Obj("WormHole", effects);
+		wormhole.AddComponent<Renderer>();
+		wormhole.AddComponent<WormHole>();
 		GameObject shot = Obj("PlasmaShot", effects, false);
 		shot.AddComponent<BoxCollider>().isTrigger = true;
 		shot.AddComponent<WeaponFire>().hitparticle = Particles("ShotHit", shot);
@@ -98,7 +107,10 @@ public static class SceneBuilder
 
 		GameObject menu = UI("Menu", menucanvas);
 		menu.tag = "UITween";
-		UI("PlayButton", menu).AddComponent<Button>();
+		Control(UI("PlayButton", menu), "GameControl.playPressed").AddComponent<Button>();
+		Control(UI("BallsButton", menu), "BallSelection.ShowSelector");
+		Control(UI("LanguageButton", menu), "LanguageChanges.changeLanguage");
+		Control(UI("RestoreButton", menu), "Purchaser.RestorePurchases");
 		Image coinbutton = Img("CoinButton", menu);
 		Text instructiontext = Label("InstructionText", menu);
 		GameObject practice = UI("PracticePanel", menu);
@@ -107,14 +119,14 @@ public static class SceneBuilder
 		Text unlockpractice = Label("UnlockPracticeText", practice);
 		Image[] trialbuttons = new Image[NumStages];
 		for (int i = 0; i < NumStages; i++)
-			trialbuttons[i] = Img("TrialButton" + i.ToString("D2"), practice);
+			trialbuttons[i] = Control(UI("TrialButton" + i.ToString("D2"), practice), "GameControl.trialPressed").AddComponent<Image>();
 		GameObject[] graphics = new GameObject[18];
 		for (int i = 0; i < graphics.Length; i++)
 			graphics[i] = Img("Graphic" + i.ToString("D2"), menu).gameObject;
 		GameObject lotterypanel = UI("LotteryPanel", menu, false);
 		Text lotterytext = Label("LotteryText", lotterypanel);
-		GameObject tweakerbutton = UI("TweakerButton", menu);
-		GameObject twerkerbutton = UI("TwerkerButton", menu);
+		GameObject tweakerbutton = Control(UI("TweakerButton", menu), "GameSettings.tweakerButtonPressed");
+		GameObject twerkerbutton = Control(UI("TwerkerButton", menu), "GameSettings.twerkerButtonPressed");
 
 		GameObject resultsboard = UI("ResultsBoard", resultscanvas, false);
 		resultsboard.tag = "UITween";
@@ -135,6 +147,7 @@ public static class SceneBuilder
 		Text droppowertext = Label("DropPowerText", progress);
 		GameObject cardimage = Img("CardImage", progress).gameObject;
 		GameObject cardbounce = UI("CardBounce", progress);
+		Control(UI("ProgressSelectButton", progress), "BallSelection.progressUIselectBall");
 		GameObject scorepanel = UI("ScorePanel", resultsboard);
 		string[] scorenames = { "Clouds", "Strikes", "Animals", "Humans", "Damage", "Score", "Distance", "Money" };
 		Text[] scoretexts = new Text[scorenames.Length];
@@ -144,9 +157,9 @@ public static class SceneBuilder
 		GameObject uiPopup = UI("UIPopup", popupcanvas);
 		GameObject popuppanel = UI("PopupPanel", uiPopup);
 		Text popuptext = Label("PopupText", popuppanel);
-		GameObject yesbutton = UI("YesButton", uiPopup);
-		GameObject nobutton = UI("NoButton", uiPopup);
-		GameObject closebutton = UI("CloseButton", uiPopup);
+		GameObject yesbutton = Control(UI("YesButton", uiPopup), "UIController.popupYes");
+		GameObject nobutton = Control(UI("NoButton", uiPopup), "UIController.popupNo");
+		GameObject closebutton = Control(UI("CloseButton", uiPopup), "UIController.CloseUIPopup");
 		GameObject[] sides = {
 			UI("SideLeft", popupcanvas), UI("SideRight", popupcanvas), UI("SideTop", popupcanvas), UI("SideBottom", popupcanvas) };
 		sides[0].transform.position = new Vector3(-1080f, 960f, 0f);
@@ -160,17 +173,21 @@ public static class SceneBuilder
 		GameObject[] defaulttext = new GameObject[NumSettings];
 		for (int i = 0; i < NumSettings; i++)
 		{
-			GameObject b = UI("TweakButton" + i.ToString("D2"), i < 33 ? tweakUI : twerkUI);
+			GameObject b = Control(UI("TweakButton" + i.ToString("D2"), i < 33 ? tweakUI : twerkUI), "GameSettings.buttonPressed");
 			uibuttons[i] = b.AddComponent<Button>();
 			Label("Label", b);
 			defaulttext[i] = Label("Default" + i.ToString("D2"), b).gameObject;
 		}
-		GameObject slider = UI("Slider", tweakUI);
+		GameObject slider = Control(UI("Slider", tweakUI), "GameSettings.sliderPressed");
 		slider.AddComponent<Slider>().maxValue = 100f;
 		Text inputtext = Label("InputText", tweakUI);
+		Control(inputtext.gameObject, "GameSettings.inputValueChanged", "GameSettings.inputEndEdit");
+		Control(UI("ResetDefaultsButton", tweakUI), "GameSettings.resetDefaultsPressed");
+		Control(UI("ShowDefaultsButton", tweakUI), "GameSettings.toggleShowDefaults");
 		GameObject twerkerslider = UI("TwerkerSlider", twerkUI);
 		twerkerslider.AddComponent<Slider>().maxValue = 200f;
-		GameObject twerkerinput = Label("TwerkerInputText", twerkUI).gameObject;
+		GameObject twerkerinput = Control(Label("TwerkerInputText", twerkUI).gameObject, "GameSettings.inputValueChangedFloat", "GameSettings.inputEndEditFloat");
+		Control(UI("ResetTwerkerButton", twerkUI), "GameSettings.resetTwerkerPressed");
 
 		// ---- the ball screen: the balls and their UI hide with the selector (once its Start has run)
 		GameObject selector = Obj("BallSelection");
@@ -193,9 +210,12 @@ public static class SceneBuilder
 		GameObject selectwall = Obj("SelectWall", selector);
 		selectwall.transform.position = new Vector3(0f, 2.44f, 2f);
 
-		// the ball screen's UI is a canvas of its own
-		GameObject ballcanvas = Canvas("BallSelectCanvas");
-		GameObject buybutton = UI("BuyButton", ballcanvas);
+		// the ball screen's UI is a canvas of its own, which goes off with the ball screen; its BUY and
+		// USE COINS buttons stand on a canvas of their own, as LanguageChanges relabels them while
+		// the ball screen is off
+		GameObject buycanvas = Canvas("BallBuyCanvas");
+		GameObject ballcanvas = Canvas("BallSelectCanvas", selector);
+		GameObject buybutton = Control(UI("BuyButton", buycanvas), "BallSelection.selectBall");
 		buybutton.tag = "UITween";
 		// the labels sit on the buttons: going off hides a tween's children, and LanguageChanges
 		// still reads them
@@ -203,7 +223,7 @@ public static class SceneBuilder
 		GameObject pricepanel = UI("PricePanel", ballcanvas);
 		pricepanel.tag = "UITween";
 		Text buytext = Label("PriceText", pricepanel);
-		GameObject coinbuybutton = UI("CoinBuyButton", ballcanvas);
+		GameObject coinbuybutton = Control(UI("CoinBuyButton", buycanvas), "BallSelection.selectBall");
 		coinbuybutton.tag = "UITween";
 		coinbuybutton.AddComponent<Text>().font = uifont;
 		GameObject coinpricepanel = UI("CoinPricePanel", ballcanvas);
@@ -217,19 +237,26 @@ public static class SceneBuilder
 		Text ballnametext = Label("BallNameText", ballui);
 		Text ballinfotext = Label("BallInfoText", ballui);
 		Text selecttext = Label("SelectText", ballui);
-		GameObject selfiebutton = UI("SelfieButton", ballui);
-		GameObject selfieitemsbutton = UI("SelfieItemsButton", ballui);
-		GameObject sitemleft = UI("SelfieItemLeftButton", ballui);
-		GameObject sitemright = UI("SelfieItemRightButton", ballui);
+		Control(selecttext.gameObject, "BallSelection.selectBall");
+		Control(UI("BackButton", ballui), "BallSelection.backPressed");
+		GameObject selfiebutton = Control(UI("SelfieButton", ballui), "BallSelection.takeSelfie");
+		GameObject selfieitemsbutton = Control(UI("SelfieItemsButton", ballui), "BallSelection.customizeSelfie");
+		GameObject sitemleft = Control(UI("SelfieItemLeftButton", ballui), "BallSelection.selfieBundleChange");
+		GameObject sitemright = Control(UI("SelfieItemRightButton", ballui), "BallSelection.selfieBundleChange");
 		GameObject scrollbutton = UI("BallScrollButton", ballui);
 		GameObject[] trailbuttons = new GameObject[NumTrails];
 		for (int i = 0; i < NumTrails; i++)
-			trailbuttons[i] = UI("TrailButton" + i, ballui);
+			trailbuttons[i] = Control(UI("TrailButton" + i, ballui), "BallSelection.colorSelect");
 		// a button for each of a pack's two items, and one more
 		GameObject[] sitembuttons = new GameObject[3];
 		for (int i = 0; i < sitembuttons.Length; i++)
-			sitembuttons[i] = Img("SelfieItemButton" + i, ballui).gameObject;
-		GameObject uiSelfie = UI("SelfieUI", ballcanvas);
+			sitembuttons[i] = Control(Img("SelfieItemButton" + i, ballui).gameObject, "BallSelection.SelfieIconPressed");
+		// the selfie screen shows the webcam's picture on its renderer while it is up
+		GameObject uiSelfie = UI("SelfieUI", ballcanvas, false);
+		uiSelfie.AddComponent<Renderer>();
+		uiSelfie.AddComponent<SelfieController>();
+		Control(UI("CamButton", uiSelfie), "BallSelection.camPressed");
+		Control(UI("CamBackButton", uiSelfie), "BallSelection.cambackPressed");
 		GameObject bscard = Img("BSCardImage", ballcanvas).gameObject;
 		Text bsitemtext = Label("BSItemText", bscard);
 		Text bsweighttext = Label("BSWeightText", bscard);
@@ -270,6 +297,16 @@ public static class SceneBuilder
 		LottoCaptureBox capturebox = capture.AddComponent<LottoCaptureBox>();
 		capturebox.lottomachine = lotto;
 		capturebox.lottoparticle1 = Particles("LottoParticle", lotto).gameObject;
+		// its balls: named after balls (locked ones) or not (a coin prize); kinematic, as the stand-in
+		// has no contacts to hold them in the machine
+		string[] lottoballs = { "Ball05", "Ball07", "Ball12", "LottoBall" };
+		for (int i = 0; i < lottoballs.Length; i++)
+		{
+			GameObject lottoball = Obj(lottoballs[i], lotto);
+			lottoball.transform.localPosition = new Vector3(i * 0.5f - 0.75f, 1f, 0f);
+			lottoball.AddComponent<SphereCollider>();
+			lottoball.AddComponent<Rigidbody>().isKinematic = true;
+		}
 
 		// ---- the game's controllers
 		SBStrings sbstrings = Obj("SBStrings").AddComponent<SBStrings>();
@@ -284,7 +321,9 @@ public static class SceneBuilder
 		Obj("AchievementController").AddComponent<AchievementController>();
 		Obj("AnalyticsController").AddComponent<AnalyticsController>();
 		Obj("AppstoreHandler").AddComponent<AppstoreHandler>();
-		Obj("AppstoreTestScene").AddComponent<AppstoreTestScene>();
+		GameObject storetest = Obj("AppstoreTestScene");
+		storetest.AddComponent<AppstoreTestScene>();
+		Control(UI("ViewAppButton", storetest), "AppstoreTestScene.OnButtonClick");
 		Obj("Finder").AddComponent<Finder>();
 		Obj("Setter").AddComponent<Setter>();
 		Obj("SpaceControl").AddComponent<SpaceControl>();
@@ -342,6 +381,45 @@ public static class SceneBuilder
 		duckbox.size = new Vector3(1f, 2f, 1f);
 		duck.AddComponent<DuckShoot>();
 		LevelSpawner spawner = Obj("LevelSpawner").AddComponent<LevelSpawner>();
+		// a cross section's traffic: each vehicle prefab drives, is hit and is heard by its size
+		Vehicles("Small/SV", spawner.numsmallvehicles, Vehicle.typeenums.CAR, ProximitySound.proximitytype.smallvehicle);
+		Vehicles("Medium/MV", spawner.nummediumvehicles, Vehicle.typeenums.VAN, ProximitySound.proximitytype.mediumvehicle);
+		Vehicles("Large/LV", spawner.numlargevehicles, Vehicle.typeenums.TRUCK, ProximitySound.proximitytype.largevehicle);
+		for (int i = 1; i <= spawner.numskylanes; i++)
+		{
+			GameObject lane = Prefab("SkyLanes/SL", i);
+			lane.AddComponent<BoxCollider>();
+			lane.AddComponent<SkyLane>();
+		}
+		// a bomb: lit when the ball enters its fuse trigger, defused when the ball lands on it
+		for (int i = 1; i <= spawner.numbombs; i++)
+		{
+			GameObject bomb = Prefab("Bombs/BO", i);
+			bomb.AddComponent<BoxCollider>();
+			bomb.AddComponent<LineRenderer>();
+			bomb.AddComponent<Bombfuse>();
+			GameObject fusetrigger = Obj("fusetrigger", bomb);
+			fusetrigger.AddComponent<BoxCollider>().isTrigger = true;
+		}
+		// a curved pipe: its camera marker holds the spline the camera follows over the pipe
+		for (int i = 1; i <= spawner.numcps; i++)
+		{
+			GameObject camst = Obj("camst", Prefab("CurvedPipes/CP", i));
+			camst.AddComponent<BoxCollider>().isTrigger = true;
+			GameObject campath = Obj("CamPath", camst);
+			campath.transform.localPosition = new Vector3(0f, 5f, 0f);
+			campath.AddComponent<BezierPath>();
+		}
+		// the tutorial's notice zones along the first stretch of a run
+		for (int i = 1; i <= 5; i++)
+		{
+			GameObject zone = Obj("Info" + i);
+			zone.transform.position = new Vector3(0f, 1f, 20f * i);
+			BoxCollider zonebox = zone.AddComponent<BoxCollider>();
+			zonebox.isTrigger = true;
+			zonebox.size = new Vector3(8f, 4f, 1f);
+			zone.AddComponent<TutorialFreeze>().infoindex = i;
+		}
 		spawner.dirlight = sun;
 		spawner.numfloors = 2;
 		spawner.numwalls = 6;
@@ -585,6 +663,31 @@ public static class SceneBuilder
 		for (int i = 0; i < count; i++)
 			sprites[i] = new Sprite { name = prefix + i.ToString("D2") };
 		return sprites;
+	}
+
+	// the placeholder prefab LevelSpawner loads as PATH followed by the number
+	static GameObject Prefab(string path, int i)
+	{
+		return (GameObject)Resources.Load("Prefabs/" + path + i.ToString("D2"));
+	}
+
+	static void Vehicles(string path, int count, Vehicle.typeenums type, ProximitySound.proximitytype sound)
+	{
+		for (int i = 1; i <= count; i++)
+		{
+			GameObject vehicle = Prefab("Vehicles/" + path, i);
+			vehicle.AddComponent<BoxCollider>();
+			vehicle.AddComponent<Vehicle>().type = type;
+			vehicle.AddComponent<ProximitySound>().type = sound;
+		}
+	}
+
+	// names the handler a button, slider or input field calls
+	static GameObject Control(GameObject widget, params string[] handlers)
+	{
+		foreach (string handler in handlers)
+			Controls.Add(handler);
+		return widget;
 	}
 
 	static float[] Fill(int count, float value)

@@ -139,6 +139,15 @@ namespace UnityEngine
 			assets.Add(g);
 		}
 
+		internal static void JoinAsset(GameObject child)
+		{
+			foreach (GameObject g in child.Tree())
+			{
+				g.inScene = false;
+				objects.Remove(g);
+			}
+		}
+
 		internal static void Added(Component c)
 		{
 			if (!(c is MonoBehaviour b) || !c.go.inScene) return;

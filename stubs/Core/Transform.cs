@@ -49,6 +49,8 @@ namespace UnityEngine
 				p?.kids.Remove(this);
 				p = newParent;
 				p?.kids.Add(this);
+				// a child set under an asset (a placeholder prefab) becomes part of that asset
+				if (!(p is null) && !p.go.inScene) EngineHost.JoinAsset(go);
 				if (!worldPositionStays) return;
 				position = wp;
 				rotation = wr;

@@ -19,13 +19,19 @@ public class Issue5Tests : GameTest
 		return int.Parse(shown.Substring(at, shown.IndexOf('\n', at) - at).Trim());
 	}
 
-	static GameObject Place(string name, Vector3 pos, bool trigger, GameObject parent = null)
+	static GameObject Place(string name, Vector3 pos, bool trigger)
 	{
 		GameObject g = new GameObject(name);
-		if (parent != null)
-			g.transform.SetParent(parent.transform, false);
 		g.transform.position = pos;
 		g.AddComponent<BoxCollider>().isTrigger = trigger;
+		return g;
+	}
+
+	// a course piece as a stage spawns it: a clone of its prefab
+	static GameObject Spawn(string prefab, Vector3 pos)
+	{
+		GameObject g = (GameObject)Object.Instantiate(Resources.Load("Prefabs/" + prefab));
+		g.transform.position = pos;
 		return g;
 	}
 
@@ -166,8 +172,7 @@ public class Issue5Tests : GameTest
 		Assert.True(line.enabled);
 		Assert.Equal(ramppos, line.GetPosition(1));
 
-		Place("Info", Vector3.zero, true).AddComponent<TutorialFreeze>().infoindex = 1;
-		string shown = Do("contact enter Player Info", "wait 0.05", "show");
+		string shown = Do("contact enter Player Info1", "wait 0.05", "show");
 		Assert.Contains("NoticeTitleText: " + Str(SBStrings.eString.eRamps), shown);
 		Assert.True(gc.isOnHold());
 	}
@@ -188,8 +193,7 @@ public class Issue5Tests : GameTest
 		Assert.True(gc.started && gc.getIsTrialMode());
 		Do("wait 2");
 		Assert.False(Get<TutorialController>().finger.activeSelf);
-		Place("Info", Vector3.zero, true).AddComponent<TutorialFreeze>().infoindex = 1;
-		string shown = Do("contact enter Player Info", "contact exit TimeBox", "wait 0.05", "show");
+		string shown = Do("contact enter Player Info1", "contact exit TimeBox", "wait 0.05", "show");
 		Assert.DoesNotContain("NoticeTitleText", shown);
 		Assert.Contains("CoinText: 0", shown);
 	}
@@ -203,8 +207,7 @@ public class Issue5Tests : GameTest
 		Do("contact exit cambcn");
 		Assert.Equal(3f, cam.height);
 
-		GameObject camst = Place("camst", Vector3.zero, true);
-		Place("Path", new Vector3(6f, 20f, 0f), false, camst).AddComponent<BezierPath>();
+		Spawn("CurvedPipes/CP01", new Vector3(6f, 15f, 0f));	// its camera path 5 above it
 		Do("contact enter camst", "wait 2");
 		Assert.Equal(6f, cam.transform.position.x, 1);
 		Assert.Equal(23f, cam.transform.position.y, 1);
@@ -212,16 +215,12 @@ public class Issue5Tests : GameTest
 		Assert.Equal(0f, cam.transform.position.x, 1);
 
 		// a lit fuse that burns out costs bombPenalty seconds; landing on the bomb stops it
-		GameObject bomb = Place("BO01", new Vector3(0f, 0f, 30f), false);
-		Bombfuse fuse = bomb.AddComponent<Bombfuse>();
-		Place("fusetrigger", new Vector3(0f, 0f, 25f), true, bomb);
+		GameObject bomb = Spawn("Bombs/BO01", new Vector3(0f, 0f, 30f));
 		int t = Clock("contact enter fusetrigger", "wait 1", "contact hit BO01");
 		Assert.Equal(t - 5, Clock("wait 5"));
 		Object.Destroy(bomb);
 		Do("wait 0.05");
-		GameObject bomb2 = Place("BO02", new Vector3(0f, 0f, 60f), false);
-		bomb2.AddComponent<Bombfuse>();
-		Place("fusetrigger", new Vector3(0f, 0f, 55f), true, bomb2);
+		Spawn("Bombs/BO01", new Vector3(0f, 0f, 60f));
 		Assert.Equal(t - 10 - gs.bombPenalty, Clock("contact enter fusetrigger", "wait 5"));
 	}
 }

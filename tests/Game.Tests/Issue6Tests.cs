@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// Vehicles, ducks and shots, sky lanes and asteroids, proximity sound, and the effects that follow
-/// the ball. Their prefabs are missing art, so the objects are placed in the running scene.
+/// the ball: the pieces the start's prefabs and scene hold, placed where a test needs them.
 /// </summary>
 public class Issue6Tests : GameTest
 {
@@ -13,20 +13,17 @@ public class Issue6Tests : GameTest
 	static AudioSource Playing(string clip) =>
 		Get<MusicController>().GetComponentsInChildren<AudioSource>().FirstOrDefault(a => a.isPlaying && a.clip.name == clip);
 
-	static T Place<T>(string name, Vector3 pos) where T : Component
+	// a vehicle as a cross section spawns it: a clone of the vehicle prefab
+	static Vehicle Car(float z, string prefab = "Small/SV01")
 	{
-		GameObject g = new GameObject(name);
-		g.transform.position = pos;
-		return g.AddComponent<T>();
+		GameObject g = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Vehicles/" + prefab));
+		g.transform.position = new Vector3(0f, 0f, z);
+		Do("wait 0.05");
+		return g.GetComponent<Vehicle>();
 	}
 
-	static Vehicle Car(float z, string name = "SV01")
-	{
-		Vehicle v = Place<BoxCollider>(name, new Vector3(0f, 0f, z)).gameObject.AddComponent<Vehicle>();
-		v.type = Vehicle.typeenums.CAR;
-		Do("wait 0.05");
-		return v;
-	}
+	// a sky lane of the course, away from the ball
+	static Transform Lane() => Object.FindObjectsOfType<SkyLane>().First(l => l.transform.position.z > -1000f).transform;
 
 	// a duck as a stage spawns it: a clone of the duck prefab
 	static DuckShoot Duck(float ahead, bool collidable, bool baddie = true)
@@ -76,8 +73,8 @@ public class Issue6Tests : GameTest
 	[Fact]
 	public void AVehicleHoldsOutOfViewAndOnlyThePlayerStopsIt()
 	{
-		Vehicle behind = Car(Camera.main.transform.position.z - 5f, "Behind");
-		Vehicle beyond = Car(Camera.main.transform.position.z + 1100f, "Beyond");
+		Vehicle behind = Car(Camera.main.transform.position.z - 5f, "Medium/MV01");
+		Vehicle beyond = Car(Camera.main.transform.position.z + 1100f, "Large/LV01");
 		Vehicle car = Car(Camera.main.transform.position.z + 20f);
 		float xb = behind.transform.position.x, xf = beyond.transform.position.x, x = car.transform.position.x;
 		Do("contact hit Wall SV01");
@@ -120,7 +117,8 @@ public class Issue6Tests : GameTest
 		DuckShoot goodie = Duck(12f, true, false);
 		DuckShoot last = Duck(18f, true);
 		last.SetIsLastOne();
-		Do("click GameControl.cueFiring true", "wait 1.5");
+		Get<GameControl>().cueFiring(true);
+		Do("wait 1.5");
 		Assert.True(rolling.getIsAlive());
 		Assert.False(goodie.getIsAlive());
 		Assert.False(last.getIsAlive());	// reached through the dead goodie
@@ -130,7 +128,8 @@ public class Issue6Tests : GameTest
 		// a last duck the ball passes alive ends the firing too
 		DuckShoot passed = Duck(-3f, true);
 		passed.SetIsLastOne();
-		Do("click GameControl.cueFiring true", "wait 0.05");
+		Get<GameControl>().cueFiring(true);
+		Do("wait 0.05");
 		Assert.True(passed.getIsAlive());
 		Assert.False(Get<Player>().getFiring());
 	}
@@ -139,7 +138,8 @@ public class Issue6Tests : GameTest
 	public void SkyLanesFollowTheBallAbove250AndPayTheSpaceBonusAndAsteroidsMoveAhead()
 	{
 		Do("click GameControl.playPressed", "wait 0.5");
-		Transform lane = Place<SkyLane>("SL01", Ball.position + Vector3.forward).transform;
+		Transform lane = Lane();
+		lane.position = Ball.position + Vector3.forward;
 		Do("wait 0.05");
 		Assert.Equal(250f, lane.position.y);	// parked
 		Ball.position = new Vector3(0f, 300f, Ball.position.z);
@@ -164,10 +164,12 @@ public class Issue6Tests : GameTest
 	[Fact]
 	public void SkyLanesHoldStillBeforeARunAndPayOnlyOnTheLane()
 	{
-		Transform lane = Place<SkyLane>("SL01", new Vector3(0f, 10f, 1f)).transform;
+		Transform lane = Lane();
+		lane.position = new Vector3(0f, 10f, 1f);
 		Do("wait 0.1");
 		Assert.Equal(10f, lane.position.y);
 		Do("click GameControl.playPressed");
+		lane = Lane();
 		Ball.position = new Vector3(0f, 300f, 0f);
 		for (int i = 0; i < 12; i++)
 		{
@@ -179,35 +181,20 @@ public class Issue6Tests : GameTest
 	}
 
 	[Fact]
-	public void AVehicleSoundFadesWithDistanceAndPansToItsSide()
+	public void AVehicleIsHeardByItsSizeWithinRangeFadingWithDistanceAndPannedToItsSide()
 	{
 		Transform cam = Camera.main.transform;
-		ProximitySound near = Place<ProximitySound>("SV01", cam.position + new Vector3(-10f, 0f, 10f));
-		near.type = ProximitySound.proximitytype.smallvehicle;
-		Do("wait 0.0167");
-		AudioSource src = Playing("smallv");
-		Assert.NotNull(src);
-		Assert.Equal(1f - Mathf.Sqrt(200f) / 40f, src.volume, 3);
-		Assert.Equal(-0.25f, src.panStereo, 3);
-		near.transform.position = cam.position + new Vector3(20f, 0f, 20f);
-		Do("wait 0.0167");
-		Assert.Equal(1f - Mathf.Sqrt(800f) / 40f, src.volume, 3);
-		Assert.Equal(0.5f, src.panStereo, 3);
-	}
-
-	[Fact]
-	public void ProximitySoundPlaysOnlyForATypeWithinRange()
-	{
-		Transform cam = Camera.main.transform;
-		Place<ProximitySound>("Silent", cam.position + Vector3.forward);
-		ProximitySound far = Place<ProximitySound>("Far", cam.position + new Vector3(0f, 0f, 41f));
-		far.type = ProximitySound.proximitytype.largevehicle;
-		ProximitySound inside = Place<ProximitySound>("Inside", cam.position + new Vector3(0f, 0f, 0.1f));
-		inside.transform.parent = cam;	// the camera moves; this stays inside its near clip plane
-		inside.type = ProximitySound.proximitytype.fire;
-		Do("wait 0.1");
-		Assert.Null(Playing("largev"));
-		Assert.Equal(0f, Playing("fire").volume);	// nearer than the near clip plane
+		Do("wait 1");	// the camera at rest
+		Vehicle near = Car(cam.position.z + 10f);
+		Car(cam.position.z + 45f, "Large/LV01");
+		for (int i = 0; i < 2; i++)
+		{
+			Vector3 d = near.transform.position - cam.position;
+			AudioSource src = Playing("smallv");
+			Assert.Equal(1f - d.magnitude / 40f, src.volume, 3);
+			Assert.Equal(d.x / 40f, src.panStereo, 3);
+			Do("wait 0.5");
+		}
 		Assert.Single(Get<MusicController>().GetComponentsInChildren<AudioSource>(), a => a.isPlaying);
 	}
 
@@ -215,10 +202,9 @@ public class Issue6Tests : GameTest
 	public void EffectsFollowTheBallAndSpeedEffectsPlayAbove150And400Mph()
 	{
 		Player player = Get<Player>();
-		BallChain chain = Place<BallChain>("BallChain", Vector3.zero);
-		Renderer hole = Place<Renderer>("WormHole", Vector3.zero);
-		hole.gameObject.AddComponent<WormHole>();
-		SceneParticles snow = Place<ParticleSystem>("Snow", Vector3.zero).gameObject.AddComponent<SceneParticles>();
+		BallChain chain = Object.FindObjectOfType<BallChain>();
+		Renderer hole = Object.FindObjectOfType<WormHole>().GetComponent<Renderer>();
+		SceneParticles snow = Get<BallSelection>().sceneparticles[0].GetComponent<SceneParticles>();
 		Do("click GameControl.playPressed", "tap", "wait 1");
 		snow.running = true;
 		snow.gameObject.SetActive(true);

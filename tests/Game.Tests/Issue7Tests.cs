@@ -6,14 +6,8 @@ public class Issue7Tests : GameTest
 {
 	static string En(SBStrings.eString e) => SBStrings.englishStrings[(int)e];
 
-	// a lottery ball: the machine's balls are spheres with a rigid body (missing art)
-	static string Lotto(string name)
-	{
-		GameObject g = new GameObject(name);
-		g.AddComponent<SphereCollider>();
-		g.AddComponent<Rigidbody>();
-		return Do("contact enter " + name + " LottoCaptureBox", "wait 0.5");
-	}
+	// one of the lottery machine's balls drops into its box
+	static string Lotto(string name) => Do("contact enter " + name + " LottoCaptureBox", "wait 0.5");
 
 	[Fact]
 	public void ChoosingABallOnTheBallScreen()
@@ -33,7 +27,7 @@ public class Issue7Tests : GameTest
 		Assert.Contains("BallInfoText: " + En(SBStrings.eString.eNOTENOUGHCOINS), s);
 		Assert.Equal(1, bs.theballs_locked[1]);
 
-		Lotto("LottoCoin");
+		Lotto("LottoBall");
 		Do("click BallSelection.selectBall 2", "wait 1");
 		Assert.Equal(150, gc.coinscollected);
 		Assert.Equal(0, bs.theballs_locked[1]);
@@ -96,10 +90,14 @@ public class Issue7Tests : GameTest
 	public void PopupsCloseThemselvesOrAnswerYesAndNo()
 	{
 		UIController ui = Get<UIController>();
-		Assert.Contains("PopupText: Hello there", Do("click UIController.ShowUIPopup Hello there", "wait 3.9", "show"));
+		ui.ShowUIPopup("Hello there");
+		Assert.Contains("PopupText: Hello there", Do("wait 3.9", "show"));
 		Assert.DoesNotContain("PopupText", Do("wait 0.2", "show"));
 		// closing a popup stops its timer, which would otherwise close the next one early
-		Do("click UIController.ShowUIPopup First", "wait 1", "click UIController.CloseUIPopup", "wait 2", "click UIController.ShowUIPopup Second", "wait 2");
+		ui.ShowUIPopup("First");
+		Do("wait 1", "click UIController.CloseUIPopup", "wait 2");
+		ui.ShowUIPopup("Second");
+		Do("wait 2");
 		Assert.Contains("PopupText: Second", Do("show"));
 		Do("click UIController.CloseUIPopup");
 
@@ -123,7 +121,7 @@ public class Issue7Tests : GameTest
 		string s = Do("wait 2", "click LanguageChanges.changeLanguage 4", "show");	// the ball screen has gone off
 		string[] ru = SBStrings.russianStrings;
 		Assert.Contains("PracticeTitleText: " + ru[(int)SBStrings.eString.ePRACTICETITLE], s);
-		Assert.Contains("ShipText: " + ru[(int)SBStrings.eString.eChooseAShip], s);
+		Assert.Equal(ru[(int)SBStrings.eString.eChooseAShip], Get<LanguageChanges>().objShipText.GetComponent<Text>().text);
 		Assert.StartsWith(ru[(int)SBStrings.eString.eKEEPTAPPING], gc.instructiontext.text);
 		Assert.Equal(ru[(int)SBStrings.eString.ePAUSED], gc.pausedtext.text);
 		Assert.Equal("RussianFont", gc.pausedtext.font.name);

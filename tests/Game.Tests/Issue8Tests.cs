@@ -139,6 +139,7 @@ public class Issue8Tests : GameTest
 		Do("click BallSelection.takeSelfie", "wait 0.5");
 		Assert.True(bs.uiSelfie.activeSelf);
 		Assert.IsType<WebCamTexture>(mat.mainTexture);
+		Assert.True(Assert.IsType<WebCamTexture>(bs.uiSelfie.GetComponent<Renderer>().material.mainTexture).isPlaying);
 		Do("click BallSelection.camPressed", "wait 0.5");
 		Assert.False(bs.uiSelfie.activeSelf);
 		Assert.True(File.Exists(Path.Combine(dataDir, "SkillySelfie.png")));
@@ -176,11 +177,5 @@ public class Issue8Tests : GameTest
 				hat = child.gameObject;
 		Assert.True(hat.activeSelf);
 		Assert.Equal("Bundle01/Item1", hat.GetComponent<MeshFilter>().mesh.name);
-
-		GameObject screen = new GameObject("SelfieScreen");
-		Renderer r = screen.AddComponent<Renderer>();
-		screen.AddComponent<SelfieController>();
-		Do("wait 0.1");
-		Assert.True(Assert.IsType<WebCamTexture>(r.material.mainTexture).isPlaying);
 	}
 }
