@@ -367,14 +367,14 @@ public static class SceneBuilder
 		// MeshCollider, tagged Floor, on layer 10 (the ground the ball's backward check looks for)
 		for (int i = 1; i <= 2; i++)
 		{
-			GameObject floor = (GameObject)Resources.Load("Prefabs/Floors/FL" + i.ToString("D2"));
+			GameObject floor = Prefab("Floors/FL", i);
 			floor.tag = "Floor";
 			floor.layer = 10;
 			floor.AddComponent<MeshCollider>();
 		}
 		// the duck prefab holds the DuckShoot the stages look for, and a collider standing on the
 		// floor, on layer 8, which shots skip until a duck-shoot stage makes it collidable
-		GameObject duck = (GameObject)Resources.Load("Prefabs/Ducks/DK01");
+		GameObject duck = Prefab("Ducks/DK", 1);
 		duck.layer = 8;
 		BoxCollider duckbox = duck.AddComponent<BoxCollider>();
 		duckbox.center = new Vector3(0f, 1f, 0f);

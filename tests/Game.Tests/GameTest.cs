@@ -37,6 +37,14 @@ public abstract class GameTest : IDisposable
 
 	protected static T Get<T>() where T : MonoBehaviour => Singleton<T>.Instance;
 
+	/// <summary>A course piece as the spawner makes it: a clone of the start's prefab, placed.</summary>
+	protected static GameObject Spawn(string prefab, Vector3 pos)
+	{
+		GameObject g = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/" + prefab));
+		g.transform.position = pos;
+		return g;
+	}
+
 	public void Dispose()
 	{
 		int errors = EngineHost.Errors;

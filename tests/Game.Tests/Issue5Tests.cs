@@ -27,14 +27,6 @@ public class Issue5Tests : GameTest
 		return g;
 	}
 
-	// a course piece as a stage spawns it: a clone of its prefab
-	static GameObject Spawn(string prefab, Vector3 pos)
-	{
-		GameObject g = (GameObject)Object.Instantiate(Resources.Load("Prefabs/" + prefab));
-		g.transform.position = pos;
-		return g;
-	}
-
 	// the ball moving at that velocity, high above the course, for a few frames
 	void Move(Vector3 velocity)
 	{

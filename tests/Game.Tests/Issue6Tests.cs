@@ -16,8 +16,7 @@ public class Issue6Tests : GameTest
 	// a vehicle as a cross section spawns it: a clone of the vehicle prefab
 	static Vehicle Car(float z, string prefab = "Small/SV01")
 	{
-		GameObject g = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Vehicles/" + prefab));
-		g.transform.position = new Vector3(0f, 0f, z);
+		GameObject g = Spawn("Vehicles/" + prefab, new Vector3(0f, 0f, z));
 		Do("wait 0.05");
 		return g.GetComponent<Vehicle>();
 	}
@@ -28,9 +27,7 @@ public class Issue6Tests : GameTest
 	// a duck as a stage spawns it: a clone of the duck prefab
 	static DuckShoot Duck(float ahead, bool collidable, bool baddie = true)
 	{
-		GameObject g = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Ducks/DK01"));
-		g.transform.position = new Vector3(Ball.position.x, 0.02f, Ball.position.z + ahead);
-		DuckShoot d = g.GetComponent<DuckShoot>();
+		DuckShoot d = Spawn("Ducks/DK01", new Vector3(Ball.position.x, 0.02f, Ball.position.z + ahead)).GetComponent<DuckShoot>();
 		d.baddie = baddie;
 		if (collidable)
 			d.SetIsCollidable();
