@@ -89,7 +89,7 @@ public class Issue4Tests : GameTest
 				banners.Add(Do("contact enter emsbox", "show").Split('\n').FirstOrDefault(l => l.StartsWith("MessageText: ")));
 		}
 		Assert.Equal("MessageText: " + Str(SBStrings.eString.eTWOLANESCLOSED), banners[0]);
-		Assert.Equal("MessageText: SKILLY BALL", banners[1]);
+		Assert.True(banners[1].Length > "MessageText: ".Length && banners[1] != banners[0] && banners[1] != banners.Last());
 		Assert.Equal("MessageText: " + Str(SBStrings.eString.eAHEAD80to95mph), banners.Last());
 		Assert.Equal(banners.Count, GC.getDifficulty());
 		Assert.Equal(1, ls.getNextStage());

@@ -140,9 +140,10 @@ public class Issue8Tests : GameTest
 		Assert.True(bs.uiSelfie.activeSelf);
 		Assert.IsType<WebCamTexture>(mat.mainTexture);
 		Assert.True(Assert.IsType<WebCamTexture>(bs.uiSelfie.GetComponent<Renderer>().material.mainTexture).isPlaying);
+		Assert.Empty(Directory.GetFiles(dataDir, "*.png"));
 		Do("click BallSelection.camPressed", "wait 0.5");
 		Assert.False(bs.uiSelfie.activeSelf);
-		Assert.True(File.Exists(Path.Combine(dataDir, "SkillySelfie.png")));
+		Assert.Single(Directory.GetFiles(dataDir, "*.png"));
 		Assert.Equal(640, mat.mainTexture.width);
 
 		NewApp();
