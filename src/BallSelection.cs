@@ -701,6 +701,7 @@ public class BallSelection : Singleton<BallSelection>
         ballsactive									= true;
         
         saveSelfiePhoto();
+        wcTexture.Stop();
     }
     
     public void camFlippedPressed()
@@ -1006,6 +1007,7 @@ public class BallSelection : Singleton<BallSelection>
         {
             if ( theballsceneparticles[idx].activeInHierarchy == false )
             {
+                disableAllSceneParticles();
                 spidx	= idx;
                 
                 spscript			= theballsceneparticles[idx].GetComponent<SceneParticles>();

@@ -1259,6 +1259,9 @@ public class GameSettings : Singleton<GameSettings>
             case 51:
                 Vehicle_TravelDist = val;
                 break;
+            // An int setting is chosen: its label and key are left alone.
+            default:
+                return;
         }
 
         // Uses buttonIdx directly as the array index, so it must lie within uibutton.
@@ -1382,7 +1385,7 @@ public class GameSettings : Singleton<GameSettings>
                 freakyPenalty = val;
                 break;
             default:
-                break;
+                return;
 
         }
 
@@ -1403,13 +1406,14 @@ public class GameSettings : Singleton<GameSettings>
     /// <summary>
     /// Called on every keystroke, so each partial number is applied and saved as it is typed:
     /// typing "12" stores 1, then 12. An empty field is skipped so clearing the text keeps the last
-    /// value. int.Parse throws a FormatException on text that is not an integer, such as "-" alone.
+    /// value, and so is text that is not yet an integer, such as "-" alone.
     /// </summary>
     public void inputValueChanged(string val)
     {
-        if (val != string.Empty)
+        int num;
+        if (int.TryParse(val, out num))
         {
-            setValue(int.Parse(val));
+            setValue(num);
         }
     }
 
@@ -1419,23 +1423,24 @@ public class GameSettings : Singleton<GameSettings>
     /// </summary>
     public void inputEndEdit(string val)
     {
-        if (val != string.Empty)
+        int num;
+        if (int.TryParse(val, out num))
         {
-            setValue(int.Parse(val));
+            setValue(num);
         }
 
     }
 
     /// <summary>
-    /// Float counterpart of inputValueChanged, for indices 33 to 51. float.Parse follows the
-    /// current culture's decimal separator and throws a FormatException on text it cannot read,
-    /// such as ".".
+    /// Float counterpart of inputValueChanged, for indices 33 to 51. The current culture's decimal
+    /// separator is read; text that is not yet a number, such as "-", is skipped.
     /// </summary>
     public void inputValueChangedFloat(string val)
     {
-        if (val != string.Empty)
+        float num;
+        if (float.TryParse(val, out num))
         {
-            setValueFloat(float.Parse(val));
+            setValueFloat(num);
         }
     }
 
@@ -1445,9 +1450,10 @@ public class GameSettings : Singleton<GameSettings>
     /// </summary>
     public void inputEndEditFloat(string val)
     {
-        if (val != string.Empty)
+        float num;
+        if (float.TryParse(val, out num))
         {
-            setValueFloat(float.Parse(val));
+            setValueFloat(num);
         }
 
     }

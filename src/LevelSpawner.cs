@@ -391,7 +391,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		if (asteroidsVisible) {
 			spawnAsteroids ();
 		}
-		StartCoroutine (MonitorSpawns());
+		StartCoroutine ("MonitorSpawns");
 	}
 
 	/// <summary>
@@ -412,7 +412,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		nextbuildingrightpos = new Vector3 (18f, 0, 0);
 		nextramppos = new Vector3 (0, 0, 0);
 
-		StopCoroutine (MonitorSpawns ());
+		StopCoroutine ("MonitorSpawns");
 
 		for (int i = 0; i < spawnPool.Count; i++) {
 			Destroy (spawnPool [i]);
@@ -446,7 +446,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		spawnHS = new List<float> ();
 		spawnBC = new List<Vector3> ();
 		StartCoroutine (preparePrefabs());
-		StartCoroutine (MonitorSpawns());
+		StartCoroutine ("MonitorSpawns");
 		setuprespawnCounts ();
 	}
 
@@ -2678,6 +2678,9 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 	void spawnCrossSection()
 	{
 		int tcsi = Random.Range (1, numcrosssections + 1);
+		// Hidden buildings leave their cursors behind the course: the cross section follows the ramps.
+		nextbuildingleftpos.z = Mathf.Max (nextbuildingleftpos.z, nextramppos.z);
+		nextbuildingrightpos.z = Mathf.Max (nextbuildingrightpos.z, nextramppos.z);
 		crossSectionObject = addBuildingToPoolByObj (crosssectionprefabs [tcsi - 1], 3, crosssectiongap, false);
         spawnBC.Add (crosssectionprefabsBC [tcsi - 1]);
 		spawnHS.Add (crosssectionprefabsHS [tcsi - 1]);

@@ -41,6 +41,11 @@ public class LineFire : MonoBehaviour {
             }
 
         }
+        else if(bFireing)
+        {
+            // The shooter or the target is gone: nothing is left to fly at.
+            Destroy(gameObject);
+        }
 	}
 
     public void SetFromObject(GameObject fobj)

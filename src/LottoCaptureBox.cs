@@ -9,6 +9,8 @@ public class LottoCaptureBox : MonoBehaviour {
     private bool captured;
     private Rigidbody rb;
     private Vector3 toscale = new Vector3(0.25f,0.25f,0.25f);
+    private Vector3 vel = Vector3.zero;
+    private Vector3 sca = Vector3.zero;
 
     // Use this for initialization
     void Start () {
@@ -19,8 +21,6 @@ public class LottoCaptureBox : MonoBehaviour {
     {
         if(captured)
         {
-            Vector3 vel = Vector3.zero;
-            Vector3 sca = Vector3.zero;
             // Eases the ball to the box centre and a quarter scale.
             capturedballobj.transform.position = Vector3.SmoothDamp(capturedballobj.transform.position,transform.position,ref vel, 0.1f);
             capturedballobj.transform.localScale = Vector3.SmoothDamp(capturedballobj.transform.localScale, toscale,ref sca, 0.1f);

@@ -936,7 +936,7 @@ public class SBStrings : Singleton<SBStrings>
 		"Esegui tre traverse in una partita",
 		"Esegui tre colpi di palo in una partita",
 		"Esegui dieci colpi di rimbalzo in una partita",
-		"Esegui tre colpi di palo in una partita",
+		"Esegui dieci colpi di palo in una partita",
 		"Esegui dieci traverse in una partita",
 		
 		"Hai superato il muro del suono, raggiungendo Mach 1!" ,
@@ -1414,7 +1414,7 @@ public class SBStrings : Singleton<SBStrings>
 		"¡Qué bien!  ¡Has realizado 10 tiros en el borde en una sola jugada!",
 		"¡Qué orgulloso debes de estar!  ¡Has realizado 10 tiros ajustados en una sola jugada",
 		"Logros",
-		"Estamos muy contentos de que estés jugando Skilly Ball./n¿Va a tomar un momento para evaluar en la tienda?",
+		"Estamos muy contentos de que estés jugando Skilly Ball.\n¿Va a tomar un momento para evaluar en la tienda?",
 		"Qué te gusta este juego?",
 		"Nieve"
 
@@ -1859,7 +1859,7 @@ public class SBStrings : Singleton<SBStrings>
 		"정말 좋은데요!한 판에서 테두리 샷을 열 개 성공시켰어요!",
 		"자랑스럽겠네요!한 판에서 헤드뱅어를 열 개 성공시켰어요!",
 		"업적",
-		"우리가 Skilly Ball을하고있어 정말 기쁩니다/n 가게에서 우리를 평가할 시간이 좀 있습니까?",
+		"우리가 Skilly Ball을하고있어 정말 기쁩니다\n 가게에서 우리를 평가할 시간이 좀 있습니까?",
 		"당신은이 게임을 사랑합니까?",
 		"눈"
 
@@ -2083,7 +2083,7 @@ public class SBStrings : Singleton<SBStrings>
 		"太了不起了！一次游戏中十个擦边而过！",
 		"值得骄傲！一次游戏中十个铁头功！",
 		"成就",
-		"我们真的很高兴你在玩Skilly Ball/n你会花一点时间在商店评价我们吗？",
+		"我们真的很高兴你在玩Skilly Ball\n你会花一点时间在商店评价我们吗？",
 		"你喜欢这个游戏？",
 		"雪"
 		
@@ -2303,7 +2303,7 @@ public class SBStrings : Singleton<SBStrings>
 		"太了不起了！一次遊戲中十個擦邊而過！",
 		"值得驕傲！一次遊戲中十個鐵頭功！",
 		"成就",
-		"我們真的很高興你在玩Skilly Ball/n你會花一點時間在商店評價我們嗎？",
+		"我們真的很高興你在玩Skilly Ball\n你會花一點時間在商店評價我們嗎？",
 		"你喜歡這個遊戲？",
 		"雪"
 		

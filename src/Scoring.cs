@@ -121,10 +121,7 @@ public class Scoring : Singleton<Scoring>
 
     public void IncDistance(float amt)
     {
-        
-        // Adds this frame's Time.deltaTime whatever the argument, so even the call with 0 from
-        // resetScores leaves one frame's time.
-        distance += Time.deltaTime;
+        distance += amt;
         if (distancetxt != null)
         {
             distancetxt.text = distance.ToString();

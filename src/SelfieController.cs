@@ -23,4 +23,11 @@ public class SelfieController : MonoBehaviour {
 	void Update () {
 	
 	}
+
+    void OnDestroy () {
+        if (wcTexture != null)
+        {
+            wcTexture.Stop();
+        }
+    }
 }

@@ -513,6 +513,7 @@ public class UIController : Singleton<UIController>
     }
     public void ShowUIPopup(string message, int popuptype = 0)
     {
+        StopCoroutine("TimedCloseUIPopup");
         makeUIPopupAllActive(true);
 
         mypopuptype = popuptype;

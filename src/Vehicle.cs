@@ -39,8 +39,7 @@ public class Vehicle : MonoBehaviour
 		rb = new List<Rigidbody>();
 		wheelSpeed = new List<float>();
 
-		// If prefabs are not ready here, no setup happens: no collider, no direction, no speed,
-		// and no wheel or rigidbody lists filled.
+		// If prefabs are not ready here, isRunning sets up once they are.
 		if (LevelSpawner.Instance.prefabsAreReady() == true)
 		{
 			bcomp = GetComponent<BoxCollider>();
@@ -134,6 +133,12 @@ public class Vehicle : MonoBehaviour
 		if (LevelSpawner.Instance.prefabsAreReady() == false)
 		{
 			return false;
+		}
+
+		// Started before the prefabs were ready: set up now.
+		if (bcomp == null)
+		{
+			Start();
 		}
 
 		//we need the distance from the camera

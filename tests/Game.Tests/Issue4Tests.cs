@@ -104,6 +104,19 @@ public class Issue4Tests : GameTest
 	}
 
 	[Fact]
+	public void WithTheSideBuildingsHiddenTheStagesStillFollowTheRamps()
+	{
+		Get<LevelSpawner>().buildingsVisible = false;	// the spawner's inspector setting
+		Do("click GameControl.playPressed");
+		for (int i = 0; i < 30; i++)
+			Do("tap");
+		Do("wait 4");
+		float lastwall = Spawned("WL0").Max(w => w.transform.position.z);
+		Assert.NotEmpty(Spawned("CS0"));
+		Assert.All(Spawned("CS0"), cs => Assert.True(cs.transform.position.z > lastwall));
+	}
+
+	[Fact]
 	public void WithoutATouchThePushDecaysAndTheBallsTopSpeedHolds()
 	{
 		Rigidbody rb = GC.getPlayerRigidBody();

@@ -100,6 +100,12 @@ public class Issue7Tests : GameTest
 		Do("wait 2");
 		Assert.Contains("PopupText: Second", Do("show"));
 		Do("click UIController.CloseUIPopup");
+		// a question shown over a timed popup waits for its answer
+		ui.ShowUIPopup("Timed");
+		Do("wait 1");
+		ui.ShowUIPopup(En(SBStrings.eString.eRatePopup), 1);
+		Assert.Contains("PopupText: " + En(SBStrings.eString.eRatePopup), Do("wait 4", "show"));
+		Do("click UIController.popupNo");
 
 		// nothing in the game shows the two questions yet: the test asks them
 		ui.ShowUIPopup(En(SBStrings.eString.eRatePopup), 1);
@@ -171,6 +177,8 @@ public class Issue7Tests : GameTest
 		Assert.False(gs.tweakUI.activeSelf);
 		Assert.True(gs.twerkUI.activeSelf);
 		Assert.Equal(0f, Time.timeScale);
+		Do("click GameSettings.inputValueChangedFloat 5");	// no vehicle setting chosen yet
+		Assert.Equal("Start Time 30", gs.uibutton[0].transform.GetChild(0).GetComponent<Text>().text);
 		Do("click GameSettings.buttonPressed 33", "click GameSettings.inputEndEditFloat 7.5");
 		Assert.Equal(7.5f, gs.SV01_Minspeed);
 		Assert.Equal(7.5f, PlayerPrefs.GetFloat("Taxi Minspeed"));
@@ -180,6 +188,7 @@ public class Issue7Tests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		Restart();
 		Assert.Equal(10f, Get<GameSettings>().SV01_Minspeed);
+		Assert.Equal(30, Get<GameSettings>().starttime);
 	}
 
 	[Fact]
