@@ -69,7 +69,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 
 	/// <summary>
 	/// Stages in difficulty order. chooseNextSequence reads the entry at difficulty / 2, and its
-	/// flprefabobrd table holds one prefab override per entry here, so both arrays must keep the
+	/// flprefaboverrides table holds one prefab override per entry here, so both arrays must keep the
 	/// same length and order.
 	/// </summary>
 	seqtype [] stype = {	seqtype.TUNNEL,
@@ -1283,7 +1283,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 	{
 		//originally this file was written such that all flprefaboverrides needed to case switch through
 		//this moves to a data driven approach, one entry per stype entry
-		int [] flprefabobrd = { 	1, //TUNNEL - 1 is a long tunnel
+		int [] flprefaboverrides = { 	1, //TUNNEL - 1 is a long tunnel
 			2, //TUNNEL
 			-1, //DUCKROLL
 			2, //HOOPS
@@ -1297,11 +1297,11 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			1, //MEGATRAPS
 			1}; //BOMBS 
 
-		// Kept outside the loop because the switch below also uses it to pick the flprefabobrd
+		// Kept outside the loop because the switch below also uses it to pick the flprefaboverrides
 		// entry.
 		seqtype nextseqtype = seqtype.RAMPANDWALL;
 		int stypeindex = 0; 
-		queNewFloor ();
+		queueNewFloor ();
 		spawnCrossSection ();
 		if (currentSequence == seqtype.RAMPANDWALL) {
 			for (int i = 0; i < FROMPOOLSIZE; i++) { //this will guarantee no infinite loops
@@ -1344,7 +1344,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			Singleton<GameControl>.Instance.setTriggerText ("SKILLY BALL");
 			break;
 		case seqtype.TUNNEL:
-			sequenceprefabindex = flprefabobrd[stypeindex];
+			sequenceprefabindex = flprefaboverrides[stypeindex];
 			// 3 to 5 tunnels.
 			respawnCounts [(int)objtype.TUNNEL] = Random.Range (3, 6);
 			// Lead-in from the cross section to the stage's first piece; the other stages use 60
@@ -1384,7 +1384,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			spawnDuckRoll ();
 			break;
 		case seqtype.HOOPS:
-			sequenceprefabindex = flprefabobrd[stypeindex];
+			sequenceprefabindex = flprefaboverrides[stypeindex];
 			if (sequenceprefabindex == 2) {
 				Singleton<GameControl>.Instance.setTriggerText (Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eBURNINGHOOPSEASY));
 			} else if (sequenceprefabindex == 1) {
@@ -1395,7 +1395,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			spawnHoop();
 			break;
 		case seqtype.BALLSANDTUBES:
-			sequenceprefabindex = flprefabobrd[stypeindex];
+			sequenceprefabindex = flprefaboverrides[stypeindex];
 			if (sequenceprefabindex == 1) {
 				Singleton<GameControl>.Instance.setTriggerText (Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eGETTHEBALLINTHETUBETRICKY));
 			} else if (sequenceprefabindex == 2) {
@@ -1406,7 +1406,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			spawnBallnTube();
 			break;
 		case seqtype.CURVEDPIPES:
-			sequenceprefabindex = flprefabobrd[stypeindex];
+			sequenceprefabindex = flprefaboverrides[stypeindex];
 			if (sequenceprefabindex == 1) {
 				Singleton<GameControl>.Instance.setTriggerText (Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eGETTHROUGHTHEFREAKYPIPE));				}
 			respawnCounts [(int)objtype.CURVEDPIPES] = 1;
@@ -1414,7 +1414,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			spawnCurvedPipe();
 			break;
 		case seqtype.MEGATRAPS:
-			sequenceprefabindex = flprefabobrd[stypeindex];
+			sequenceprefabindex = flprefaboverrides[stypeindex];
 			if (sequenceprefabindex == 1) {
 				Singleton<GameControl>.Instance.setTriggerText (Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eGETTHEBALLINATRAP));
 			}
@@ -1423,7 +1423,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			spawnMegaTrap();
 			break;
 		case seqtype.BOMBS:
-			sequenceprefabindex = flprefabobrd[stypeindex];
+			sequenceprefabindex = flprefaboverrides[stypeindex];
 			if (sequenceprefabindex == 1) {
 				Singleton<GameControl>.Instance.setTriggerText (Singleton<SBStrings>.Instance.GetString(SBStrings.eString.eDEFUSETHEBOMBS));
 			}
@@ -1573,7 +1573,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 	{
 		GameObject gobj = null;
 
-		gobj = (GameObject)Instantiate (obj);
+		gobj = Instantiate (obj);
 		if (gobj != null) {
 			spawnPool.Add (gobj);
 			int i = spawnPool.Count - 1;
@@ -1593,7 +1593,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 	/// <summary>
 	/// Snow scenes always use floor template 2, so numfloors must be at least 2 for them.
 	/// </summary>
-	void queNewFloor()
+	void queueNewFloor()
 	{
 		queuedfloorprefabindex = Random.Range (1, numfloors + 1);
 		if (Singleton<BallSelection>.Instance.isCurrentBallSceneSnowing ()) {
@@ -1652,7 +1652,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 	/// </summary>
 	void addRampToPoolByObj(GameObject prefabobj, int lane, ramptype rtype, bool onawake)
 	{
-		GameObject gobj = (GameObject)Instantiate (prefabobj);
+		GameObject gobj = Instantiate (prefabobj);
 		spawnPool.Add (gobj);
 		int i = spawnPool.Count - 1;
 		switch (lane) {
@@ -1697,18 +1697,18 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 
 	void spawnMediumRamp(int lane, bool onawake)
 	{
-		int tsri = Random.Range (1, nummediumramps + 1);
-		addRampToPoolByObj (mediumrampprefabs [tsri - 1], lane, ramptype.MEDIUM, onawake);
-		spawnBC.Add(mediumrampprefabsBC[tsri - 1]);
-		spawnHS.Add (mediumrampprefabsHS [tsri - 1]);
+		int tmri = Random.Range (1, nummediumramps + 1);
+		addRampToPoolByObj (mediumrampprefabs [tmri - 1], lane, ramptype.MEDIUM, onawake);
+		spawnBC.Add(mediumrampprefabsBC[tmri - 1]);
+		spawnHS.Add (mediumrampprefabsHS [tmri - 1]);
 	}
 
 	void spawnLongRamp(int lane, bool onawake)
 	{
-		int tsri = Random.Range (1, numlongramps + 1);
-		addRampToPoolByObj (longrampprefabs [tsri - 1], lane, ramptype.LONG, onawake);
-		spawnBC.Add(longrampprefabsBC[tsri - 1]);
-		spawnHS.Add (longrampprefabsHS [tsri - 1]);
+		int tlri = Random.Range (1, numlongramps + 1);
+		addRampToPoolByObj (longrampprefabs [tlri - 1], lane, ramptype.LONG, onawake);
+		spawnBC.Add(longrampprefabsBC[tlri - 1]);
+		spawnHS.Add (longrampprefabsHS [tlri - 1]);
 	}
 
 	/// <summary>
@@ -1736,21 +1736,21 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		Vector2 tvec = Vector2.zero;
 		GameObject gobj;
 		int di = Singleton<GameControl>.Instance.getDifficulty () / 2;
-		int tsri = 1;
+		int twli = 1;
 		if (flprefaboverride > 0) {
-			tsri = flprefaboverride;
+			twli = flprefaboverride;
 		} else if (di >= 0) {
-			tsri = Random.Range (3, 7);
+			twli = Random.Range (3, 7);
 		}
-		if (tsri > numwalls) {
-			tsri = Random.Range (1, numwalls + 1);
+		if (twli > numwalls) {
+			twli = Random.Range (1, numwalls + 1);
 		}
 
-		gobj = (GameObject)Instantiate (wallprefabs [tsri - 1]);
+		gobj = Instantiate (wallprefabs [twli - 1]);
 		spawnPool.Add (gobj);
 		int i = spawnPool.Count - 1;
-		spawnBC.Add (wallprefabsBC [tsri - 1]);
-		spawnHS.Add (wallprefabsHS [tsri - 1]);
+		spawnBC.Add (wallprefabsBC [twli - 1]);
+		spawnHS.Add (wallprefabsHS [twli - 1]);
 		spawnTypePool.Add (objtype.WALL);
 		spawnRenderer.Add (spawnPool [i].GetComponent<Renderer> ());
 		spawnMesh.Add (spawnPool [i].GetComponent<Mesh> ());
@@ -1759,21 +1759,21 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		// Spike chance: the roll runs from tdi to 99, and spikes need 70 or more with di above 1.
 		// Example: di 4 rolls 40 to 99, 30 of 60 values pass, so half the walls get spikes; from
 		// di 7 every roll passes.
-		int tdi = (int)(10.0f * (float)di);
+		int tdi = (int)(10.0f * di);
 		bool bspikes = false;
 		int tdice = Random.Range (tdi, FROMCOINPOOLSIZE);
 		if (di > 1 && tdice >= 70.0f) {
 			bspikes = true;
 		}
 
-		int openz;
+		int openlane;
 		// Lane that will be left open in this wall.
-		openz = getExitHole (lane);
+		openlane = getExitHole (lane);
 		//wall prefab and wall2 prefab are identical except wall2 also includes inner spikes
 		foreach (Transform child in spawnPool [i].transform) {
 			// Moves the "wlbcn" and "cambcn" colliders to the open lane.
 			if (child.gameObject.name == "wlbcn") {
-				switch (openz) {
+				switch (openlane) {
 				case 1:
 					tvec.x = -2;
 					tvec.y = 1;
@@ -1790,7 +1790,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 				positionCollider (child.gameObject, tvec.x, tvec.y);
 			}
 			if (child.gameObject.name == "cambcn") {
-				switch (openz) {
+				switch (openlane) {
 				case 1:
 					tvec.x = -2;
 					tvec.y = 0.5f;
@@ -1808,11 +1808,11 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			}
 			if (bspikes) {
 				if (child.gameObject.name.Contains ("Spike")) {
-					wallSetupSpike (child.gameObject, tsri, rtype, i, lane);
+					wallSetupSpike (child.gameObject, twli, rtype, i, lane);
 				}
 			}
 			// Hiding level1N opens the wall at lane N.
-			switch (openz) {
+			switch (openlane) {
 			case 1: 
 				if (child.gameObject.name == "level11") {
 					child.gameObject.SetActive (false);
@@ -1875,7 +1875,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 				switch (lane) {
 				case 1: 
 					if (child.gameObject.name == "level21") { //transition from ramp 1 to wall 3
-						wallSetupSuccessHole (child.gameObject, tsri, rtype, i);
+						wallSetupSuccessHole (child.gameObject, twli, rtype, i);
 					} else if (child.gameObject.name == "wlbcy") {
 						positionCollider (child.gameObject, -2f, 3.5f);
 					} else if (child.gameObject.name == "wlbcywl02") {
@@ -1890,7 +1890,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 					break;
 				case 2: 
 					if (child.gameObject.name == "level22") { //transition from ramp 2 to wall 4
-						wallSetupSuccessHole (child.gameObject, tsri, rtype, i);
+						wallSetupSuccessHole (child.gameObject, twli, rtype, i);
 					} else if (child.gameObject.name == "wlbcy") {
 						positionCollider (child.gameObject, 0f, 3.5f);
 					} else if (child.gameObject.name == "wlbcywl02") {
@@ -1905,7 +1905,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 					break;
 				case 3: 
 					if (child.gameObject.name == "level23") { //transition from ramp 3 to wall 5
-						wallSetupSuccessHole (child.gameObject, tsri, rtype, i);
+						wallSetupSuccessHole (child.gameObject, twli, rtype, i);
 					} else if (child.gameObject.name == "wlbcy") {
 						positionCollider (child.gameObject, 2f, 3.5f);
 					} else if (child.gameObject.name == "wlbcywl02") {
@@ -1924,7 +1924,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 				switch (lane) {
 				case 1: 
 					if (child.gameObject.name == "level31") { //transition from ramp 1 to wall 3
-						wallSetupSuccessHole (child.gameObject, tsri, rtype, i);
+						wallSetupSuccessHole (child.gameObject, twli, rtype, i);
 					} else if (child.gameObject.name == "wlbcy") {
 						positionCollider (child.gameObject, -2f, 6f);
 					} else if (child.gameObject.name == "wlbcywl02") {
@@ -1939,7 +1939,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 					break;
 				case 2: 
 					if (child.gameObject.name == "level32") { //transition from ramp 2 to wall 4
-						wallSetupSuccessHole (child.gameObject, tsri, rtype, i);
+						wallSetupSuccessHole (child.gameObject, twli, rtype, i);
 					} else if (child.gameObject.name == "wlbcy") {
 						positionCollider (child.gameObject, 0f, 6f);
 					} else if (child.gameObject.name == "wlbcywl02") {
@@ -1954,7 +1954,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 					break;
 				case 3: 
 					if (child.gameObject.name == "level33") { //transition from ramp 3 to wall 5
-						wallSetupSuccessHole (child.gameObject, tsri, rtype, i);
+						wallSetupSuccessHole (child.gameObject, twli, rtype, i);
 					} else if (child.gameObject.name == "wlbcy") {
 						positionCollider (child.gameObject, 2f, 6f);
 					} else if (child.gameObject.name == "wlbcywl02") {
@@ -1973,7 +1973,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 				switch (lane) {
 				case 1: 
 					if (child.gameObject.name == "level41") { //transition from ramp 1 to wall 3
-						wallSetupSuccessHole (child.gameObject, tsri, rtype, i);
+						wallSetupSuccessHole (child.gameObject, twli, rtype, i);
 					} else if (child.gameObject.name == "wlbcy") {
 						positionCollider (child.gameObject, -2f, 8f);
 					} else if (child.gameObject.name == "wlbcywl02") {
@@ -1988,7 +1988,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 					break;
 				case 2: 
 					if (child.gameObject.name == "level42") { //transition from ramp 2 to wall 4
-						wallSetupSuccessHole (child.gameObject, tsri, rtype, i);
+						wallSetupSuccessHole (child.gameObject, twli, rtype, i);
 					} else if (child.gameObject.name == "wlbcy") {
 						positionCollider (child.gameObject, 0f, 8f);
 					} else if (child.gameObject.name == "wlbcywl02") {
@@ -2003,7 +2003,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 					break;
 				case 3: 
 					if (child.gameObject.name == "level43") { //transition from ramp 3 to wall 5
-						wallSetupSuccessHole (child.gameObject, tsri, rtype, i);
+						wallSetupSuccessHole (child.gameObject, twli, rtype, i);
 					} else if (child.gameObject.name == "wlbcy") {
 						positionCollider (child.gameObject, 2f, 8f);
 					} else if (child.gameObject.name == "wlbcywl02") {
@@ -2023,13 +2023,13 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		// The wall is placed last, at the ramp plus the ramp2wallgap for its prefab number.
 		switch (rtype) {
 		case ramptype.SHORT:
-			nextramppos.z += shortramp2wallgap [tsri - 1];
+			nextramppos.z += shortramp2wallgap [twli - 1];
 			break;
 		case ramptype.MEDIUM:
-			nextramppos.z += mediumramp2wallgap [tsri - 1];
+			nextramppos.z += mediumramp2wallgap [twli - 1];
 			break;
 		case ramptype.LONG:
-			nextramppos.z += longramp2wallgap [tsri - 1];
+			nextramppos.z += longramp2wallgap [twli - 1];
 			break;
 		}
 		spawnPool [i].transform.position = nextramppos;
@@ -2114,16 +2114,16 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		GameObject gobj;
 		Vector2 tvec = Vector2.zero;
 		// A stage override in sequenceprefabindex replaces the random pick.
-		int tsri = Random.Range (1, numtunnels + 1);
+		int ttni = Random.Range (1, numtunnels + 1);
 		if (sequenceprefabindex > 0) {
-			tsri = sequenceprefabindex;
+			ttni = sequenceprefabindex;
 		}
 
-		gobj = (GameObject)Instantiate (tunnelprefabs [tsri - 1]);
+		gobj = Instantiate (tunnelprefabs [ttni - 1]);
 		spawnPool.Add (gobj);
 		int i = spawnPool.Count - 1;
-		spawnBC.Add (tunnelprefabsBC [tsri - 1]);
-		spawnHS.Add (tunnelprefabsHS [tsri - 1]);
+		spawnBC.Add (tunnelprefabsBC [ttni - 1]);
+		spawnHS.Add (tunnelprefabsHS [ttni - 1]);
 
 		spawnTypePool.Add (objtype.TUNNEL);
 		spawnRenderer.Add (spawnPool [i].GetComponent<Renderer> ());
@@ -2339,7 +2339,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		int j = Random.Range (1, numbombs + 1);
 		nextramppos.x = 0;
 		nextramppos.y = 0.5f;
-        int lastz;
+        int spawni;
         for (int i = 1; i <= FROMPOOLSIZE; i++) {
 			j = Random.Range (1, numbombs + 1);
 			nextlanetospawn = Random.Range (1, 4);
@@ -2356,8 +2356,8 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			}
 			nextramppos.z += 20 + (i * 4);
             // Pool index of the bomb just added.
-            lastz = spawnThisTypeAt (bombprefabs [j - 1], objtype.BOMBS, nextramppos);
-			foreach (Transform child in spawnPool [lastz].transform) {
+            spawni = spawnThisTypeAt (bombprefabs [j - 1], objtype.BOMBS, nextramppos);
+			foreach (Transform child in spawnPool [spawni].transform) {
 				if (child.gameObject.name == "wlbcn_bp1") {
 					tvec.y = child.gameObject.transform.position.y;
 					switch (nextlanetospawn) {
@@ -2444,13 +2444,13 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		}
 
 		if (randomPowerup) {
-			int itempickerr = Random.Range (0, 9);
+			int itempick = Random.Range (0, 9);
 			// Below difficulty 2 only jumper, twister, time and shield can appear.
 			if (Singleton<GameControl> .Instance.getDifficulty () < 2) { //Disallow some powerups
-				int[] levealrr = { 0, 1, 5, 8 };
-				itempickerr = levealrr [Random.Range (0, levealrr.Length)];
+				int[] easyitems = { 0, 1, 5, 8 };
+				itempick = easyitems [Random.Range (0, easyitems.Length)];
 			}
-			switch (itempickerr) {
+			switch (itempick) {
 			case 0:
 				coinpos.z = nextramppos.z + 20 + 20;
 				coinpos.y = 1.0f;
@@ -2535,7 +2535,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		GameObject gobj;
 		int i = 0;
 		if (side == 1) {
-			gobj = (GameObject)Instantiate (prefabobj);
+			gobj = Instantiate (prefabobj);
 			spawnPool.Add (gobj);
 			i = spawnPool.Count - 1;
 			spawnTypePool.Add (objtype.LEFTBUILDING);
@@ -2564,13 +2564,13 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			spawnPool [i].transform.position = nextbuildingleftpos;
 			prevbuildingleftscz = d * 0.5f;
 		} else if (side == 2) {
-			gobj = (GameObject)Instantiate (prefabobj);
+			gobj = Instantiate (prefabobj);
 			spawnPool.Add (gobj);
 			i = spawnPool.Count - 1;
 			spawnTypePool.Add (objtype.RIGHTBUILDING);
 			spawnRenderer.Add (spawnPool [i].GetComponent<Renderer> ());
 			spawnMesh.Add (spawnPool [i].GetComponent<Mesh> ());
-			spawnPool [i].transform.Rotate (new Vector3 (0, 90, 0));
+			spawnPool [i].transform.Rotate (rot90);
 			float d = getSizeZFromPool (i, spawnPool [i]);
 			float w = getSizeXFromPool (i, spawnPool [i]);
 			if (w < 0.1f) {
@@ -2588,7 +2588,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 			spawnPool [i].transform.position = nextbuildingrightpos;
 			prevbuildingrightscz = d * 0.5f;
 		} else if (side == 3) {
-			gobj = (GameObject)Instantiate (prefabobj);
+			gobj = Instantiate (prefabobj);
 			spawnPool.Add (gobj);
 			i = spawnPool.Count - 1;
 			spawnTypePool.Add (objtype.CROSSSECTION);
@@ -2658,7 +2658,7 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 		GameObject gobj;
 		int i = 0;
 
-		gobj = (GameObject)Instantiate (prefabobj);
+		gobj = Instantiate (prefabobj);
 		spawnPool.Add (gobj);
 		i = spawnPool.Count - 1;
 		spawnTypePool.Add (objtype.VEHICLE);
@@ -2784,19 +2784,18 @@ public class LevelSpawner : Singleton<LevelSpawner> {
 	{
 		Camera.main.backgroundColor = newcolor;
 		RenderSettings.fogColor = newcolor;
-		float prec = (newcolor.r + newcolor.g + newcolor.b) / 3;
+		float avgbrightness = (newcolor.r + newcolor.g + newcolor.b) / 3;
 		float r = Mathf.Clamp (newcolor.r, 0f, 1f);
 		float g = Mathf.Clamp (newcolor.g, 0f, 1f);
 		float b = Mathf.Clamp (newcolor.b, 0f, 1f);
-		if (prec > 0.9f) {
+		if (avgbrightness > 0.9f) {
 			r = 0.5f;
 			g = 0.5f;
 			b = 0.5f;
 			Camera.main.backgroundColor = new Color (0.429f, 0.753f, 0.886f);
 			RenderSettings.fogColor = Camera.main.backgroundColor;
 		}
-		Color newac = new Color (r, g, b);
-		RenderSettings.ambientSkyColor = newac;
+		RenderSettings.ambientSkyColor = new Color (r, g, b);
 	}
 
 	/// <summary>
