@@ -126,8 +126,8 @@ public class BallAttributes : Singleton<BallAttributes> {
 
     public void setCard(int idx)
     {
-        Image imgg = cardimage.GetComponent<Image>();
-        imgg.sprite = cards[data[idx].card];
+        Image cardimg = cardimage.GetComponent<Image>();
+        cardimg.sprite = cards[data[idx].card];
 
         if (data[idx].bounce > 0f)
         {
@@ -172,8 +172,8 @@ public class BallAttributes : Singleton<BallAttributes> {
 
     public void setbsCard(int idx)
     {
-        Image imgg = bscardimage.GetComponent<Image>();
-        imgg.sprite = cards[data[idx].card];
+        Image cardimg = bscardimage.GetComponent<Image>();
+        cardimg.sprite = cards[data[idx].card];
 
         if (data[idx].bounce > 0f)
         {
@@ -183,20 +183,20 @@ public class BallAttributes : Singleton<BallAttributes> {
             bscardbounce.SetActive(false);
         }
 
-        MeshFilter from1 = bsuirenderball.GetComponent<MeshFilter>();
-        Renderer fromm1 = bsuirenderball.GetComponent<Renderer>();
+        MeshFilter previewmeshfilter = bsuirenderball.GetComponent<MeshFilter>();
+        Renderer previewrenderer = bsuirenderball.GetComponent<Renderer>();
         
         // Reading .mesh and .material on the source gives that ball its own instance, which the
         // preview then shares.
-        MeshFilter from2 = Singleton<BallSelection>.Instance.theballs[idx].GetComponent<MeshFilter>();
-        Renderer fromm2 = Singleton<BallSelection>.Instance.theballs[idx].GetComponent<Renderer>();
+        MeshFilter ballmeshfilter = Singleton<BallSelection>.Instance.theballs[idx].GetComponent<MeshFilter>();
+        Renderer ballrenderer = Singleton<BallSelection>.Instance.theballs[idx].GetComponent<Renderer>();
         
         
-        from1.mesh = from2.mesh;
-        fromm1.material = fromm2.material;
+        previewmeshfilter.mesh = ballmeshfilter.mesh;
+        previewrenderer.material = ballrenderer.material;
         
-        from1.sharedMesh = from2.mesh;
-        fromm1.sharedMaterial = fromm2.material;
+        previewmeshfilter.sharedMesh = ballmeshfilter.mesh;
+        previewrenderer.sharedMaterial = ballrenderer.material;
 
         setLock(idx);
     }
@@ -280,12 +280,10 @@ public class BallAttributes : Singleton<BallAttributes> {
             if (straightaway)
                 bscardimage.transform.position = Singleton<UIController>.Instance.sides[bsoffsideindex].transform.position;
             
-            Vector3 temp;
-            temp = bscardimage.transform.position - Singleton<UIController>.Instance.sides[bsoffsideindex].transform.position;
-            float sqrLen = temp.sqrMagnitude;
+            float sqrLen = (bscardimage.transform.position - Singleton<UIController>.Instance.sides[bsoffsideindex].transform.position).sqrMagnitude;
             // Hides within 0.5 units; squared lengths are compared (0.25) to avoid a square root.
-            float maxsqrLen = 0.5f;
-            if (sqrLen < maxsqrLen * maxsqrLen)
+            float maxLen = 0.5f;
+            if (sqrLen < maxLen * maxLen)
             {
                 hidebsCard();
             }

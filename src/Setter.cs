@@ -41,9 +41,9 @@ public class Setter :  Singleton<Setter>
             SpriteRenderer sprr = gobj.GetComponent<SpriteRenderer>();
             if (sprr != null)
             {
-                Vector3 cc = sprr.transform.position;
-                cc.y = yy;
-                sprr.transform.position = cc;
+                Vector3 pos = sprr.transform.position;
+                pos.y = yy;
+                sprr.transform.position = pos;
                 return 1;
             }
         }
@@ -58,10 +58,10 @@ public class Setter :  Singleton<Setter>
             SpriteRenderer sprr = gobj.GetComponent<SpriteRenderer>();
             if (sprr != null)
             {
-                Vector3 cc = sprr.transform.position;
-                cc.x = xx;
-                cc.y = yy;
-                sprr.transform.position = cc;
+                Vector3 pos = sprr.transform.position;
+                pos.x = xx;
+                pos.y = yy;
+                sprr.transform.position = pos;
                 return 1;
             }
         }
@@ -72,12 +72,12 @@ public class Setter :  Singleton<Setter>
     { 
         // Both lookups go through Finder, and nothing changes unless both the renderer and the
         // sprite are found.
-        SpriteRenderer gobj = Singleton<Finder>.Instance.GetSpriteRenderer(settersearchstring, false);
+        SpriteRenderer sprr = Singleton<Finder>.Instance.GetSpriteRenderer(settersearchstring, false);
         Sprite spriteref = Singleton<Finder>.Instance.GetSprite(spritename);
 
-        if (gobj != null && spriteref != null)
+        if (sprr != null && spriteref != null)
         {
-            gobj.sprite = spriteref;
+            sprr.sprite = spriteref;
             return 1;
         }
         return -1;
@@ -85,10 +85,10 @@ public class Setter :  Singleton<Setter>
 
     public int SetSprite(string settersearchstring, Sprite spriteref)
     {
-        SpriteRenderer gobj = Singleton<Finder>.Instance.GetSpriteRenderer(settersearchstring, false);
-        if (gobj != null && spriteref != null)
+        SpriteRenderer sprr = Singleton<Finder>.Instance.GetSpriteRenderer(settersearchstring, false);
+        if (sprr != null && spriteref != null)
         {
-            gobj.sprite = spriteref;
+            sprr.sprite = spriteref;
             return 1;
         }
         return -1;
@@ -134,23 +134,23 @@ public class Setter :  Singleton<Setter>
                 }
     }
 
-    public void setChildrenLayerMaskOf(string gobjname, string newlayermask)
+    public void setChildrenLayerMaskOf(string gobjname, string newlayername)
     {
-        List<GameObject> trans = Singleton<Finder>.Instance.GetChildObjectsOf(gobjname);
-        foreach (GameObject child in trans)
+        List<GameObject> children = Singleton<Finder>.Instance.GetChildObjectsOf(gobjname);
+        foreach (GameObject child in children)
         {
             // NameToLayer returns -1 for an unknown layer name. The layer is set on every object
             // Finder lists.
-            child.layer = LayerMask.NameToLayer(newlayermask);
+            child.layer = LayerMask.NameToLayer(newlayername);
         }
     }
 
-    public void setChildrenLayerMaskOf(GameObject gobj, string newlayermask)
+    public void setChildrenLayerMaskOf(GameObject gobj, string newlayername)
     {
-        List<GameObject> trans = Singleton<Finder>.Instance.GetChildObjectsOf(gobj);
-        foreach (GameObject child in trans)
+        List<GameObject> children = Singleton<Finder>.Instance.GetChildObjectsOf(gobj);
+        foreach (GameObject child in children)
         {
-            child.layer = LayerMask.NameToLayer(newlayermask);
+            child.layer = LayerMask.NameToLayer(newlayername);
         }
     }
 
