@@ -10,7 +10,7 @@ public class LottoCaptureBox : MonoBehaviour {
     private Rigidbody rb;
     private Vector3 toscale = new Vector3(0.25f,0.25f,0.25f);
     private Vector3 vel = Vector3.zero;
-    private Vector3 sca = Vector3.zero;
+    private Vector3 scalevel = Vector3.zero;
 
     // Use this for initialization
     void Start () {
@@ -23,7 +23,7 @@ public class LottoCaptureBox : MonoBehaviour {
         {
             // Eases the ball to the box centre and a quarter scale.
             capturedballobj.transform.position = Vector3.SmoothDamp(capturedballobj.transform.position,transform.position,ref vel, 0.1f);
-            capturedballobj.transform.localScale = Vector3.SmoothDamp(capturedballobj.transform.localScale, toscale,ref sca, 0.1f);
+            capturedballobj.transform.localScale = Vector3.SmoothDamp(capturedballobj.transform.localScale, toscale,ref scalevel, 0.1f);
             capturedballobj.transform.Rotate(new Vector3(0f, -0.5f, 0f));
         }
     }

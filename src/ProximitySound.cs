@@ -15,7 +15,7 @@ public class ProximitySound : MonoBehaviour
 
     public proximitytype type = proximitytype.none;
     public float playrange = 40;
-    private int clipindex = -1;
+    private int channelindex = -1;
 
 	// Use this for initialization
 	void Start () {
@@ -46,45 +46,45 @@ public class ProximitySound : MonoBehaviour
                 {
                     case proximitytype.fire:
                         {
-                            if(clipindex == -1)
+                            if(channelindex == -1)
                             {
-                                clipindex = Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.fire, false);
+                                channelindex = Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.fire, false);
                             }
                         }break;
                     case proximitytype.smallvehicle:
                         {
-                            if (clipindex == -1)
+                            if (channelindex == -1)
                             {
-                                clipindex = Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.smallv, false);
+                                channelindex = Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.smallv, false);
                             }
                         }
                         break;
                     case proximitytype.mediumvehicle:
                         {
-                            if (clipindex == -1)
+                            if (channelindex == -1)
                             {
-                                clipindex = Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.mediumv, false);
+                                channelindex = Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.mediumv, false);
                             }
                         }
                         break;
                     case proximitytype.largevehicle:
                         {
-                            if (clipindex == -1)
+                            if (channelindex == -1)
                             {
-                                clipindex = Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.largev, false);
+                                channelindex = Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.largev, false);
                             }
                         }
                         break;
                 }
 
-                if(clipindex != -1)
+                if(channelindex != -1)
                 {
-                    Singleton<MusicController>.Instance.playClip(clipindex);
-                    Singleton<MusicController>.Instance.setVolume(clipindex, fVolume);
+                    Singleton<MusicController>.Instance.playClip(channelindex);
+                    Singleton<MusicController>.Instance.setVolume(channelindex, fVolume);
 
                     float x = transform.position.x - Camera.main.transform.position.x;
                     float fPan = Mathf.Clamp((1.0f / playrange) * x, -1.0f, 1.0f);
-                    Singleton<MusicController>.Instance.setPan(clipindex, fPan);
+                    Singleton<MusicController>.Instance.setPan(channelindex, fPan);
                 }
             }
            

@@ -332,14 +332,14 @@ public class TutorialController : Singleton<TutorialController>
             line.materials[0].SetTextureOffset("_MainTex", uvOffset);
         }
     }
-    void changeFinger(int iD)
+    void changeFinger(int animHash)
     {
         // Only the first request is kept while a change is pending. Later requests are dropped
         // until updateFinger plays it.
         if (bFingerChange == false)
         {
             bFingerChange = true;
-            newFinger = iD;
+            newFinger = animHash;
             fmTimer = 0;
         }
     }

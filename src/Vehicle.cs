@@ -107,22 +107,22 @@ public class Vehicle : MonoBehaviour
 			if (rend != null)
 			{
 				//circumference = 2pir
-				float dist = (60 * speed) / ((2 * Mathf.PI) * rend.bounds.size.y);
+				float spinspeed = (60 * speed) / ((2 * Mathf.PI) * rend.bounds.size.y);
 
 				//circumference * 10
-				dist *= 10;
+				spinspeed *= 10;
 
-				wheelSpeed.Add(dist);
+				wheelSpeed.Add(spinspeed);
 			}
 
 			//now get the direction to rotate
 			if (gtrans.transform.rotation.eulerAngles.y > 179)
 			{
-				wheelDirection.Add(0);
+				wheelDirection.Add((int)directionenums.LEFT);
 			}
 			else
 			{
-				wheelDirection.Add(1);
+				wheelDirection.Add((int)directionenums.RIGHT);
 			}
 		}
 	}

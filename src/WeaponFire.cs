@@ -41,22 +41,22 @@ public class WeaponFire : MonoBehaviour
 			// Rays skip layers 8, 9 and 10 but still register trigger colliders.
 			int layerMask = ~(dk | pl | stop);
 
-			bool bfired = Physics.Raycast(transform.position, Vector3.forward, out hit, 1.0f, layerMask, QueryTriggerInteraction.Collide);
-			if (bfired == true)
+			bool bhit = Physics.Raycast(transform.position, Vector3.forward, out hit, 1.0f, layerMask, QueryTriggerInteraction.Collide);
+			if (bhit == true)
 			{
 				checkCollision(hit);
 			}
 
 			// The side rays at ±0.3 widen the hit area to about 0.6 units, so a duck slightly
 			// off-centre still counts.
-			bfired = Physics.Raycast(transform.position + (Vector3.left * 0.3f), Vector3.forward, out hit, 1.0f, layerMask, QueryTriggerInteraction.Collide);
-			if (bfired == true)
+			bhit = Physics.Raycast(transform.position + (Vector3.left * 0.3f), Vector3.forward, out hit, 1.0f, layerMask, QueryTriggerInteraction.Collide);
+			if (bhit == true)
 			{
 				checkCollision(hit);
 			}
 
-			bfired = Physics.Raycast(transform.position + (Vector3.right * 0.3f), Vector3.forward, out hit, 1.0f, layerMask, QueryTriggerInteraction.Collide);
-			if (bfired == true)
+			bhit = Physics.Raycast(transform.position + (Vector3.right * 0.3f), Vector3.forward, out hit, 1.0f, layerMask, QueryTriggerInteraction.Collide);
+			if (bhit == true)
 			{
 				checkCollision(hit);
 			}
