@@ -175,8 +175,8 @@ public class BallSelection : Singleton<BallSelection>
 
         loadSelfiePhoto();
         
-        ballbarwidth = (float)theballs.Length * 1.323077f;
-        ballbarbound = (float)theballs.Length * 0.61538464f;
+        ballbarwidth = theballs.Length * 1.323077f;
+        ballbarbound = theballs.Length * 0.61538464f;
         
         startingpos.x			= 0.0f;
         startingpos.y			= 2.44f;
@@ -592,10 +592,10 @@ public class BallSelection : Singleton<BallSelection>
         {
             touchtime		+= Time.deltaTime;
             
-            Vector3    ns1 = Camera.main.ScreenToWorldPoint( inpos );
-            flickxsize		= ( ns1.x - prevxpos ) * ( flickspeed * Time.deltaTime );
-            prevxpos		= ns1.x;
-            gesturexsize	= ( ns1.x - touchstartPos.x ) * movespeed;
+            Vector3    touchPos = Camera.main.ScreenToWorldPoint( inpos );
+            flickxsize		= ( touchPos.x - prevxpos ) * ( flickspeed * Time.deltaTime );
+            prevxpos		= touchPos.x;
+            gesturexsize	= ( touchPos.x - touchstartPos.x ) * movespeed;
             
             updateCardSide();
         }
@@ -1270,18 +1270,18 @@ public class BallSelection : Singleton<BallSelection>
         
         LineRenderer	linerenderer		= GetComponent<LineRenderer>();
 
-        Color	col2;
+        Color	endcol;
         
         if ( colindex == 7 )
         {
-            col2	= new Color( 0.7f, 0.7f, 0.7f );
+            endcol	= new Color( 0.7f, 0.7f, 0.7f );
         }
         else
         {
-            col2	= new Color( trailcolors[colindex].r * 1.7f , trailcolors[colindex].g * 1.7f , trailcolors[colindex].b * 1.7f );
+            endcol	= new Color( trailcolors[colindex].r * 1.7f , trailcolors[colindex].g * 1.7f , trailcolors[colindex].b * 1.7f );
         }
 
-        linerenderer.SetColors( trailcolors[colindex], col2 );
+        linerenderer.SetColors( trailcolors[colindex], endcol );
     }
     
     public bool UnlockBallByName( string ballname )
@@ -1629,16 +1629,16 @@ public class BallSelection : Singleton<BallSelection>
     {
         bundlemeshlist				= new Mesh[selfiepackcodes.Length][];
         
-        for ( int y = 0; y < selfiepackcodes.Length; ++y )
+        for ( int bundleidx = 0; bundleidx < selfiepackcodes.Length; ++bundleidx )
         {
-            bundlemeshlist[y]		= Resources.LoadAll<Mesh>( "Bundles/Models/Bundle" + y.ToString("D2") );
+            bundlemeshlist[bundleidx]		= Resources.LoadAll<Mesh>( "Bundles/Models/Bundle" + bundleidx.ToString("D2") );
         }
         
         bundlespritelist			= new Sprite[selfiepackcodes.Length][];
         
-        for ( int y = 0; y < selfiepackcodes.Length; ++y )
+        for ( int bundleidx = 0; bundleidx < selfiepackcodes.Length; ++bundleidx )
         {
-            bundlespritelist[y]		= Resources.LoadAll<Sprite>( "Bundles/Sprites/Bundle" + y.ToString("D2") );
+            bundlespritelist[bundleidx]		= Resources.LoadAll<Sprite>( "Bundles/Sprites/Bundle" + bundleidx.ToString("D2") );
         }
 
         SetupSitemButtons();

@@ -70,7 +70,7 @@ public class Player : Singleton<Player>
     private float upmovementforce;
 	private Vector3 ballposition = new Vector3(0,1 ,0);
     private Vector3 balltargetpos = new Vector3(0, 1, 0);
-    private Collider othercollider;
+    private Collider lastcollider;
 	private int balllane = 2;
 	private Vector3 shadowpos = Vector3.zero;
     private bool weaponFiringOn = false;
@@ -630,7 +630,7 @@ public class Player : Singleton<Player>
 
 			if(hitshake)
 			{
-				camscript.StartShake((float)Singleton<GameControl>.Instance.getMph());
+				camscript.StartShake(Singleton<GameControl>.Instance.getMph());
 			}
 
 			hitStopTimer = delay;
@@ -914,27 +914,27 @@ public class Player : Singleton<Player>
 	{
 		RaycastHit[] hits = null;
         Vector3 start = transform.position;
-		Vector3 distanceToTravel = Vector3.zero;
+		Vector3 end = Vector3.zero;
 
 		// Layers 8, 9 and 10 are excluded from the mask, so the cast looks for blockers on every
 		// other layer.
-		int interestingLayers = (1 << 8) | (1 << 9) | (1 << 10);
+		int ignoredLayers = (1 << 8) | (1 << 9) | (1 << 10);
 		float radius = 0.2f;
-		int layerMask = ~interestingLayers;
+		int layerMask = ~ignoredLayers;
 
 		switch(direction)
 		{
 			case 0:
-				distanceToTravel = transform.position + Vector3.right * 2f;
+				end = transform.position + Vector3.right * 2f;
 				break;
 			case 1:
-                distanceToTravel = transform.position + Vector3.left * 2f;
+                end = transform.position + Vector3.left * 2f;
 				break;
 			case 2:
-                distanceToTravel = transform.position + Vector3.forward * 2f;
+                end = transform.position + Vector3.forward * 2f;
 				break;
 			case 3:
-                distanceToTravel = transform.position + Vector3.back * 2f;
+                end = transform.position + Vector3.back * 2f;
 				break;
 		}
 
@@ -943,16 +943,16 @@ public class Player : Singleton<Player>
 			case 0:
                 // Start and end points are the capsule ends with zero cast distance, so this tests
                 // overlap along the 2-unit span beside the ball.
-                hits = Physics.CapsuleCastAll(start, distanceToTravel, radius, Vector3.right, 0f, layerMask);
+                hits = Physics.CapsuleCastAll(start, end, radius, Vector3.right, 0f, layerMask);
                 break;
             case 1:
-                hits = Physics.CapsuleCastAll(start, distanceToTravel, radius, Vector3.left, 0f, layerMask);
+                hits = Physics.CapsuleCastAll(start, end, radius, Vector3.left, 0f, layerMask);
 				break;
 			case 2:
-                hits = Physics.CapsuleCastAll(start, distanceToTravel, radius, Vector3.forward, 0f, layerMask);
+                hits = Physics.CapsuleCastAll(start, end, radius, Vector3.forward, 0f, layerMask);
 				break;
 			case 3:
-                hits = Physics.CapsuleCastAll(start, distanceToTravel, radius, Vector3.back, 0f, layerMask);
+                hits = Physics.CapsuleCastAll(start, end, radius, Vector3.back, 0f, layerMask);
 				break;
 		}
 
@@ -995,7 +995,7 @@ public class Player : Singleton<Player>
 
 		// droppower adds 1000 units per point. Example: droppower 3 makes the base 30000 into
 		// 33000, about 550 per frame at 60fps.
-		gestureDownForce += (float)Singleton<BallAttributes>.Instance.data[Singleton<BallSelection>.Instance.currentlyplayingwith].droppower * 1000f;
+		gestureDownForce += Singleton<BallAttributes>.Instance.data[Singleton<BallSelection>.Instance.currentlyplayingwith].droppower * 1000f;
 
         downapplyforce.y = -(gestureDownForce * Time.deltaTime);
         rb.AddForce(downapplyforce);
@@ -1169,7 +1169,7 @@ public class Player : Singleton<Player>
             weaponTimer = weaponRate;
             // Shots spawn every weaponRate seconds, 1.5 units ahead, from the first weapon prefab
             // only.
-            GameObject newplasmashot = Instantiate(weaponArray[0]) as GameObject;
+            GameObject newplasmashot = Instantiate(weaponArray[0]);
             newplasmashot.SetActive(true);
             newplasmashot.transform.position = transform.position + Vector3.forward * 1.5f;
         }
@@ -1177,9 +1177,9 @@ public class Player : Singleton<Player>
 
     void OnCollisionEnter(Collision other)
 	{
- 		// othercollider holds the last collider hit, so resting against or rebouncing off the same
+ 		// lastcollider holds the last collider hit, so resting against or rebouncing off the same
  		// collider does not replay effects.
- 		if(other.collider != othercollider && Singleton<GameControl>.Instance.getMph() > 50)
+ 		if(other.collider != lastcollider && Singleton<GameControl>.Instance.getMph() > 50)
 		{
 			if(!other.collider.name.Contains("FL") && !other.collider.name.Contains("SR") && !other.collider.name.Contains("MR") && !other.collider.name.Contains("LR") && !other.collider.name.Contains("SC"))
 			{
@@ -1190,15 +1190,15 @@ public class Player : Singleton<Player>
 			}
 		}
 			
-		if(other.collider != othercollider && Singleton<GameControl>.Instance.getMph() > 80)
+		if(other.collider != lastcollider && Singleton<GameControl>.Instance.getMph() > 80)
 		{
 
 			Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.thud);
 
 
-				int wallmask = 10;
+				int walllayer = 10;
 				// Layer 10 colliders get the thud sound but no hit particles.
-				if(other.collider.gameObject.layer != wallmask)
+				if(other.collider.gameObject.layer != walllayer)
 				if (!emhit.enabled)
 				if (!hitps.isPlaying) 
 				{
@@ -1230,7 +1230,7 @@ public class Player : Singleton<Player>
 
 
         // Saved after all checks so comparisons in this call use the previous collider.
-        othercollider = other.collider;
+        lastcollider = other.collider;
 		
 	}
 
@@ -1427,9 +1427,7 @@ public class Player : Singleton<Player>
 		}
 		else if(other.name.Contains("skimbc"))
 		{
-			Vector3 velrecord = rb.velocity;
-			
-			if(velrecord.magnitude > 20f)
+			if(rb.velocity.magnitude > 20f)
 			{
 				Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.skimshot);
 				
@@ -1446,9 +1444,7 @@ public class Player : Singleton<Player>
 		}
 		else if(other.name.Contains("bangbc"))
 		{
-			Vector3 velrecord = rb.velocity;
-			
-			if(velrecord.magnitude > 20f)
+			if(rb.velocity.magnitude > 20f)
 			{
 				Singleton<MusicController>.Instance.playSFX(MusicController.sfxtype.headbanger);
 				
