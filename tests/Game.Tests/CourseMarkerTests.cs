@@ -3,7 +3,7 @@ using UnityStandardAssets.Cameras;
 using Xunit;
 
 // Course markers, achievements, health, the tutorial, camera and bomb markers.
-public class Issue5Tests : GameTest
+public class CourseMarkerTests : GameTest
 {
 	GameControl gc => Get<GameControl>();
 	GameSettings gs => Get<GameSettings>();

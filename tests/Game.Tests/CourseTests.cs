@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: start the game, play a run, the course streams ahead.</summary>
-public class Issue4Tests : GameTest
+/// <summary>Start the game, play a run, the course streams ahead.</summary>
+public class CourseTests : GameTest
 {
 	static GameControl GC => Get<GameControl>();
 	static Transform Ball => GC.playerobj.transform;

@@ -6,7 +6,7 @@ using Xunit;
 /// Vehicles, ducks and shots, sky lanes and asteroids, proximity sound, and the effects that follow
 /// the ball: the pieces the start's prefabs and scene hold, placed where a test needs them.
 /// </summary>
-public class Issue6Tests : GameTest
+public class CoursePieceTests : GameTest
 {
 	static Transform Ball => Get<GameControl>().playerobj.transform;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Issue7Tests : GameTest
+public class MenuTests : GameTest
 {
 	static string En(SBStrings.eString e) => SBStrings.englishStrings[(int)e];
 

@@ -4,11 +4,11 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-public class Issue8Tests : GameTest
+public class StoreTests : GameTest
 {
 	static string Trials => Get<Purchaser>().kProductIDUnlockTrials;
 
-	public Issue8Tests() => NewApp();
+	public StoreTests() => NewApp();
 
 	// a new run of the app (Restart() keeps the store connection Purchaser holds in static fields);
 	// unreachable: the store service never answers its initialisation

@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-public class Issue11Tests : GameTest
+public class ClickTests : GameTest
 {
 	[Fact]
 	public void OnlyTheHandlersOfTheScenesControlsCanBeClicked()
